@@ -1,0 +1,10 @@
+namespace Code.Features
+{
+    /// <summary>
+    /// Empty type.
+    /// </summary>
+    public class AdWatchProductionBoostView
+    {
+
+    }
+}

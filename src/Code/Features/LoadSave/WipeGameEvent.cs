@@ -1,0 +1,12 @@
+using Entitas;
+namespace Code.Features.LoadSave
+{
+    [GameEvents]
+    public class WipeGameEvent : IComponent
+    {
+        /// <summary>
+        /// Describes why the wipe was requested.
+        /// </summary>
+        public string Reason;
+    }
+}

@@ -1,0 +1,12 @@
+using Entitas;
+
+namespace Code.Features.Quests
+{
+    /// <summary>
+    /// Marker flag set when a condition is met.
+    /// </summary>
+    [Quest]
+    public class ConditionFulfilled : IComponent
+    {
+    }
+}
