@@ -7,6 +7,7 @@ using Entitas.CodeGenerator.Api;
 /// </summary>
 public sealed class GameEventsMatcher
 {
+	public static Entitas.IAllOfMatcher<GameEventsEntity> AllOf(params Entitas.IMatcher<GameEventsEntity>[] _matchers) { return Entitas.Matcher<GameEventsEntity>.AllOf(_matchers); }
 	/// <summary>
 	/// Null until the first read of the property below; never reset afterwards.
 	/// </summary>

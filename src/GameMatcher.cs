@@ -4,6 +4,8 @@
 //------------------------------------------------------------------------------
 
 public sealed class GameMatcher {
+    public static Entitas.IAllOfMatcher<GameEntity> AllOf(params Entitas.IMatcher<GameEntity>[] _matchers) { return Entitas.Matcher<GameEntity>.AllOf(_matchers); }
+    public static Entitas.IAnyOfMatcher<GameEntity> AnyOf(params Entitas.IMatcher<GameEntity>[] _matchers) { return Entitas.Matcher<GameEntity>.AnyOf(_matchers); }
 
     /// <summary>
     /// Each component gets one cached matcher built from its position in GameComponentsLookup. The

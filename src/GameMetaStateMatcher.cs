@@ -1,4 +1,5 @@
 public sealed class GameMetaStateMatcher {
+    public static Entitas.IAllOfMatcher<GameMetaStateEntity> AllOf(params Entitas.IMatcher<GameMetaStateEntity>[] _matchers) { return Entitas.Matcher<GameMetaStateEntity>.AllOf(_matchers); }
     static Entitas.IMatcher<GameMetaStateEntity> _matcherContentLockState;
     static Entitas.IMatcher<GameMetaStateEntity> _matcherContentNotYetSeenState;
     static Entitas.IMatcher<GameMetaStateEntity> _matcherMaxLand;

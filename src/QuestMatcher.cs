@@ -4,6 +4,7 @@
 /// component gets the same instance.
 /// </summary>
 public sealed class QuestMatcher {
+    public static Entitas.IAllOfMatcher<QuestEntity> AllOf(params Entitas.IMatcher<QuestEntity>[] _matchers) { return Entitas.Matcher<QuestEntity>.AllOf(_matchers); }
 
     /// <summary>
     /// Each field stays null until its property is first read. Nothing here resets a field, so

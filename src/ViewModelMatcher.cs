@@ -6,6 +6,7 @@ using Entitas.CodeGeneration.Attributes;
 /// reusing one instance lets the context return the existing group instead of creating a duplicate.
 /// </summary>
 public sealed class ViewModelMatcher {
+    public static Entitas.IAllOfMatcher<ViewModelEntity> AllOf(params Entitas.IMatcher<ViewModelEntity>[] _matchers) { return Entitas.Matcher<ViewModelEntity>.AllOf(_matchers); }
 
     /// <summary>
     /// Stays null until the first read of ActionableCellInfo. Every other backing field below

@@ -105,21 +105,21 @@ namespace Code
                         }
                     },
                     {
-                        BuildingType.Sawmill,
+                        BuildingType.FoodStore,
                         new List<ResourceType>
                         {
                             ResourceType.Food
                         }
                     },
                     {
-                        BuildingType.Foodgatherer,
+                        BuildingType.Stockpile,
                         new List<ResourceType>
                         {
                             ResourceType.Wood
                         }
                     },
                     {
-                        BuildingType.Hunter,
+                        BuildingType.Library,
                         new List<ResourceType>
                         {
                             ResourceType.Science

@@ -204,7 +204,7 @@ namespace Code
             }
             else
             {
-                ResourceRequest request = Resources.LoadAsync<GameObject>(meshName);
+                UnityEngine.ResourceRequest request = Resources.LoadAsync<GameObject>(meshName);
                 yield return request;
                 mesh = request.asset as GameObject;
                 if (!mesh)

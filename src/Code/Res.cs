@@ -18,7 +18,7 @@ namespace Code
         /// <param name="_type">
         /// Sprite to resource type for UI purposes
         /// </param>
-        public static Sprite ResTypeToSprite(ResourceType _type)
+        public static Sprite ResTypeToSprite(this ResourceType _type)
         {
             if (s_spriteCache == null)
             {
@@ -58,7 +58,7 @@ namespace Code
         /// <param name="_type">
         /// Returns resource icon in the form of text replace string for TextMeshPro
         /// </param>
-        public static string ResTypeToTmPro(ResourceType _type)
+        public static string ResTypeToTmPro(this ResourceType _type)
         {
             switch (_type)
             {

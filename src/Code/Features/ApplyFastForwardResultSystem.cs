@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Code.Tools;
 using Entitas;
+using Entitas.CodeGenerator.Api;
 using Gamelogic.Grids2;
 
 namespace Code.Features

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using BalanceTools;
 using Code.Tools;
 
 namespace Code.Features
@@ -34,9 +33,9 @@ namespace Code.Features
             VIRTUAL_RESOURCES.Set((int)ResourceType.Wood, true);
             VIRTUAL_RESOURCES.Set((int)ResourceType.Science, true);
             
-            var foodData = BalanceData.ResourceConversionFactor[ResourceType.Food];
-            var woodData = BalanceData.ResourceConversionFactor[ResourceType.Wood];
-            var scienceData = BalanceData.ResourceConversionFactor[ResourceType.Science];
+            var foodData = BalanceTools.BalanceData.ResourceConversionFactor[ResourceType.Food];
+            var woodData = BalanceTools.BalanceData.ResourceConversionFactor[ResourceType.Wood];
+            var scienceData = BalanceTools.BalanceData.ResourceConversionFactor[ResourceType.Science];
             
             // Entries start as ResourceType.Count, which means "no category" for any index that no
             // chain reaches.
@@ -90,9 +89,9 @@ namespace Code.Features
         /// </summary>
         public static void SummarizeVirtual(List<double> _resources, List<double> _out)
         { 
-            var foodData = BalanceData.ResourceConversionFactor[ResourceType.Food];
-            var woodData = BalanceData.ResourceConversionFactor[ResourceType.Wood];
-            var scienceData = BalanceData.ResourceConversionFactor[ResourceType.Science];
+            var foodData = BalanceTools.BalanceData.ResourceConversionFactor[ResourceType.Food];
+            var woodData = BalanceTools.BalanceData.ResourceConversionFactor[ResourceType.Wood];
+            var scienceData = BalanceTools.BalanceData.ResourceConversionFactor[ResourceType.Science];
 
             _out[0] = _resources[0];
             _out[1] = _resources[1];
@@ -118,9 +117,9 @@ namespace Code.Features
         /// </summary>
         public static void SummarizeVirtualInPlace(List<double> _resources)
         {
-            var foodData = BalanceData.ResourceConversionFactor[ResourceType.Food];
-            var woodData = BalanceData.ResourceConversionFactor[ResourceType.Wood];
-            var scienceData = BalanceData.ResourceConversionFactor[ResourceType.Science];
+            var foodData = BalanceTools.BalanceData.ResourceConversionFactor[ResourceType.Food];
+            var woodData = BalanceTools.BalanceData.ResourceConversionFactor[ResourceType.Wood];
+            var scienceData = BalanceTools.BalanceData.ResourceConversionFactor[ResourceType.Science];
 
           
             for (int i = 3; i < 5; i++)// i goes for virtual resources only

@@ -21,7 +21,7 @@ namespace Code.Lib
             SERIALIZER.AddConverter(new GridPoint2Converter());
         }
 
-        public static string Serialize<T>(T _value, bool _compressed)
+        public static string Serialize<T>(this T _value, bool _compressed)
         {
             lock (lockobj)
             {
@@ -34,7 +34,7 @@ namespace Code.Lib
             }
         }
 
-        public static T Deserialize<T>(string _serializedState)
+        public static T Deserialize<T>(this string _serializedState)
         {
             lock (lockobj)
             {

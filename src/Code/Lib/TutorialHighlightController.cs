@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using Code.Features.Quests;
-using Code.Grids;
 using Code.Tools;
 using UnityEngine;
 using UnityEngine.UI;

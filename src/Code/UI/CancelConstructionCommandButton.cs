@@ -3,7 +3,6 @@ using Code.Lib;
 using Code.Tools;
 using Entitas;
 using Gamelogic.Grids2;
-using ParticleEngine;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

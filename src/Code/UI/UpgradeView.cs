@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using Code.Lib;
 using Entitas;
-using Framework;
 using Gamelogic.Grids2;
 using TMPro;
 using UnityEngine;

@@ -2,9 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Code.Lib;
 using Code.UI;
-using Code.UI.InfoCards;
-using Code.UI.PrestigeMenus.PrestigeTips;
-using Code.UI.SimpleTips;
 using Entitas;
 using JetBrains.Annotations;
 

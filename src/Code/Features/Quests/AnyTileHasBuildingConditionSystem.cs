@@ -3,7 +3,6 @@ using System.Linq;
 using Code.Tools;
 using Entitas;
 using JetBrains.Annotations;
-using Supyrb;
 using UnityEngine;
 
 namespace Code.Features.Quests

@@ -1,10 +1,6 @@
-using Code.Features.Prestige.World;
 using Code.Tools;
 using Code.UI;
-using Code.UI.InfoCards;
-using Code.UI.PrestigeMenus.PrestigeTips;
 using Entitas;
-using Pathfinding;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

@@ -7,7 +7,6 @@ using JetBrains.Annotations;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using Wooga.Coroutines;
 
 namespace Code.Features.Quests
 {

@@ -1,15 +1,10 @@
-using Code.Features.Prestige.World;
 using Code.Lib;
-using Code.Lib.Audio;
-using Code.QuestSystem;
-using Code.Scripts;
 using Code.Tools;
 using Code.UI;
 using Entitas;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using Wooga.Coroutines;
 
 namespace Code.Features.Quests
 {

@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using Code.Features.Prestige.World;
-using Code.QuestSystem;
 using Code.UI;
 using Entitas;
 using Gamelogic.Extensions;
@@ -97,7 +95,7 @@ namespace Code.Features.Quests
             QuestEntity[] entites = quests.GetEntities();
             foreach (var quest in entites)
             {
-                if (quest.state.Value == State.States.Inactive)
+                if (quest.state.Value == State.States.Hidden)
                 {
                     continue;
                 }
@@ -119,7 +117,7 @@ namespace Code.Features.Quests
         {
             foreach (KeyValuePair<QuestEntity, GuideQuestOverViewUiEntry> entry in map)
             {
-                if (!entry.Key.isEnabled || !entry.Key.hasState || entry.Key.state.Value == State.States.Inactive)
+                if (!entry.Key.isEnabled || !entry.Key.hasState || entry.Key.state.Value == State.States.Hidden)
                 {
                     entryPool.Push(entry.Value);
                     deleteMe.Add(entry.Key);

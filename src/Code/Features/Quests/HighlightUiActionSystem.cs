@@ -4,7 +4,6 @@ using Code.Tools;
 using Entitas;
 using Gamelogic.Grids2;
 using JetBrains.Annotations;
-using Supyrb;
 using UnityEngine;
 
 namespace Code.Features.Quests

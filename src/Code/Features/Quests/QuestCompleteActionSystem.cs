@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Code.Tools;
 using Entitas;
-using Supyrb;
 using UnityEngine;
 
 namespace Code.Features.Quests

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Code.Tools;
 using Entitas;
 using JetBrains.Annotations;
-using Supyrb;
 using UnityEngine;
 
 namespace Code.Features.Quests

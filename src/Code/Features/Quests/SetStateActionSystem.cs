@@ -3,7 +3,6 @@ using Code.Tools;
 using Entitas;
 using Gamelogic.Extensions;
 using JetBrains.Annotations;
-using Supyrb;
 using UnityEngine;
 using static Code.Features.Quests.State;
 using Random = UnityEngine.Random;

@@ -4,7 +4,6 @@ using Code.Lib;
 using Code.UI;
 using Entitas;
 using JetBrains.Annotations;
-using Supyrb;
 using UnityEngine;
 
 

@@ -4,7 +4,6 @@ using Code.Lib;
 using Code.Tools;
 using Entitas;
 using JetBrains.Annotations;
-using Supyrb;
 using UnityEngine;
 
 namespace Code.Features.Quests

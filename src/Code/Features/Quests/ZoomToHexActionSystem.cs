@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using Code.Lib;
-using Code.Render;
 using Code.Tools;
 using Entitas;
 using JetBrains.Annotations;
-using Supyrb;
 using UnityEngine;
 
 namespace Code.Features.Quests

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using BalanceTools;
 using Code.Features;
 using Entitas;
 
@@ -48,7 +47,7 @@ namespace Code.Systems.Game
             int resType;
             // Storage holds a single resource type per building and level, and resType says which
             // one.
-            double amount = BalanceTools.BalanceTools.BuildingStorage(contexts, building.Data, level.Data, out resType);
+            double amount = BalanceTools.BuildingStorage(contexts, building.Data, level.Data, out resType);
             if (amount > 0)
             {
                 // An existing table is reused, so limits for other types stay as they were.

@@ -8,7 +8,6 @@ using DG.Tweening.Core;
 using DG.Tweening.Plugins.Options;
 using Entitas;
 using Gamelogic.Grids2;
-using LightShaft.Scripts;
 using UnityEngine;
 
 namespace Code.Systems.Render {

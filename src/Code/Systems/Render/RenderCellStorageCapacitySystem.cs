@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using BalanceTools;
 using Code.Features;
 using Code.Lib;
 using Code.Tools;

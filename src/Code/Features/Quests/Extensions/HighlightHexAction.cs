@@ -3,7 +3,7 @@ using Code.Lib;
 using Entitas;
 using JetBrains.Annotations;
 
-namespace Code.Features.Quests.Extensions
+namespace Code.Features.Quests
 {
 	[Quest]
 	public class HighlightHexAction : IComponent {public string Tag; public bool MoveCamera;}

@@ -1,0 +1,103 @@
+using System.Collections.Generic;
+using System.Linq;
+using Entitas;
+using JetBrains.Annotations;
+
+namespace Code.Features.Quests
+{
+    /// <summary>
+    /// Moves quests from step to step: a listening step whose top-level conditions are all
+    /// fulfilled stops listening and its next steps start. A step that starts listening, also one
+    /// restored from a save, runs its activation actions. The ids of the listening steps are kept
+    /// in the meta state, so a load can restore them.
+    /// </summary>
+    [UsedImplicitly]
+    public class StepActivationSystem : IInitializeSystem, IExecuteSystem
+    {
+        private readonly Contexts contexts;
+
+        private IGroup<QuestEntity> listeningSteps;
+        private ICollector<QuestEntity> activatedSteps;
+
+        public StepActivationSystem(Contexts _contexts)
+        {
+            contexts = _contexts;
+        }
+
+        public void Initialize()
+        {
+            listeningSteps = contexts.quest.GetGroup(QuestMatcher.AllOf(QuestMatcher.Step, QuestMatcher.Listening));
+            activatedSteps = contexts.quest.CreateCollector(QuestMatcher.AllOf(QuestMatcher.Step, QuestMatcher.Listening));
+        }
+
+        public void Execute()
+        {
+            var changed = false;
+            foreach (var step in listeningSteps.GetEntities())
+            {
+                if (!step.isListening || !AreConditionsFulfilled(step))
+                {
+                    continue;
+                }
+
+                step.isListening = false;
+                changed = true;
+                if (!step.hasStepNext)
+                {
+                    continue;
+                }
+
+                foreach (var nextStepId in step.stepNext.StepIds)
+                {
+                    var nextStep = contexts.quest.GetEntityWithStepId(nextStepId);
+                    if (nextStep != null)
+                    {
+                        nextStep.isListening = true;
+                    }
+                }
+            }
+
+            // A step that was switched on and off again before this pass runs nothing.
+            foreach (var step in activatedSteps.collectedEntities.ToList())
+            {
+                changed = true;
+                if (step.isEnabled && step.isListening)
+                {
+                    RunActivationActions(step);
+                }
+            }
+
+            activatedSteps.ClearCollectedEntities();
+
+            if (changed)
+            {
+                contexts.gameMetaState.ReplaceQuestActiveStepState(
+                    listeningSteps.GetEntities().Select(_step => _step.stepId.Value).ToList());
+            }
+        }
+
+        /// <summary>
+        /// Only the step's own conditions count; nested ones reach it through their parent. A step
+        /// without conditions stays where it is.
+        /// </summary>
+        private bool AreConditionsFulfilled(QuestEntity _step)
+        {
+            var conditions = contexts.quest.GetEntitiesWithStepIdRef(_step.stepId.Value)
+                .Where(_entity => _entity.hasConditionId && !_entity.hasParentCondition)
+                .ToList();
+            return conditions.Count > 0 && conditions.All(_condition => _condition.isConditionFulfilled);
+        }
+
+        private void RunActivationActions(QuestEntity _step)
+        {
+            foreach (var actionId in _step.stepActivationActions.ActionIds)
+            {
+                var action = contexts.quest.GetEntityWithActionId(actionId);
+                if (action != null)
+                {
+                    action.isExecute = true;
+                }
+            }
+        }
+    }
+}

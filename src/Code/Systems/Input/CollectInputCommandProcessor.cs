@@ -1,0 +1,66 @@
+using System.Collections.Generic;
+using Code.Features;
+using Code.Tools;
+using Entitas;
+
+namespace Code.Systems.Input
+{
+    /// <summary>
+    /// Handles a tap on a cell's production panel: the cell gets BalanceTools.GetTapAmount of the
+    /// resource its terrain yields (forest wood, grassland food), stored like production with the
+    /// flying transfer shown on the cell. Cells that cannot store that resource get nothing.
+    /// </summary>
+    public class CollectInputCommandProcessor : ReactiveSystem<InputEntity>, ICleanupSystem
+    {
+        private readonly Contexts contexts;
+
+        public CollectInputCommandProcessor(Contexts _contexts) : base(_contexts.input)
+        {
+            contexts = _contexts;
+        }
+
+        protected override bool Filter(InputEntity _entity)
+        {
+            return _entity.hasCollectInputCommand;
+        }
+
+        protected override void Execute(List<InputEntity> _entities)
+        {
+            foreach (var e in _entities)
+            {
+                var pos = e.collectInputCommand.Pos;
+                var cell = contexts.game.GetGridEntity(pos);
+                if (cell == null || !cell.isPlayerOwned || !cell.hasResourceProducer || !cell.hasTerrain
+                    || !cell.hasResourceLimitTable)
+                {
+                    continue;
+                }
+
+                var type = BalanceTools.TapResourceTypeForTerrain(cell.terrain.Type);
+                // A limit of 0 would make TryStoreInCell flag the cell as full.
+                if (type == ResourceType.Count || cell.resourceLimitTable.Max[(int)type] <= 0)
+                {
+                    continue;
+                }
+
+                EconomyUtils.TryStoreInCell(contexts, cell, BalanceTools.GetTapAmount(), (int)type, pos, pos, false);
+            }
+        }
+
+        /// <summary>
+        /// Every collect command is destroyed each frame, whether it was used or not.
+        /// </summary>
+        public void Cleanup()
+        {
+            foreach (var e in contexts.input.GetGroup(InputMatcher.CollectInputCommand).GetEntities())
+            {
+                contexts.input.DestroyEntity(e);
+            }
+        }
+
+        protected override ICollector<InputEntity> GetTrigger(IContext<InputEntity> _context)
+        {
+            return _context.CreateCollector(InputMatcher.CollectInputCommand.Added());
+        }
+    }
+}
