@@ -115,7 +115,8 @@ namespace Host
             "UI/Tutorial/Highlight/InputBlocker/blockers/Top",
             "UI/Tutorial/Highlight/InputBlocker/blockers/Bottom",
             "UI/Tutorial/Message TutorialMessage",
-            "UI/Tutorial/Message/button Button #BTN_TUTORIALMESSAGE_OK",
+            "UI/Tutorial/Message/main/text TextMeshProUGUI",
+            "UI/Tutorial/Message/main/button Button #BTN_TUTORIALMESSAGE_OK",
         };
 
         // The first path segment names the Resources entry.
@@ -165,9 +166,9 @@ namespace Host
             {
                 Resources.Register(prefab.Key, () => BuildPrefab(prefab.Key, prefab.ToArray()));
             }
-            foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Resources")))
+            foreach (string file in Directory.GetFiles(System.IO.Path.Combine(AppContext.BaseDirectory, "Resources")))
             {
-                Resources.Register(Path.GetFileNameWithoutExtension(file), () => new TextAsset(File.ReadAllText(file)));
+                Resources.Register(System.IO.Path.GetFileNameWithoutExtension(file), () => new TextAsset(File.ReadAllText(file)));
             }
             List<string> meshes = new List<string> { "Undiscovered" };
             foreach (TerrainType terrain in Enum.GetValues(typeof(TerrainType)))

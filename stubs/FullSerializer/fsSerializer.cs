@@ -377,7 +377,7 @@ namespace FullSerializer
         static FieldInfo[] GetFields(Type _type)
         {
             return FIELDS.GetOrAdd(_type, _t => _t.GetFields(BindingFlags.Instance | BindingFlags.Public)
-                .Where(_f => (_f.Attributes & FieldAttributes.NotSerialized) == 0 && !_f.IsDefined(typeof(fsIgnoreAttribute), true))
+                .Where(_f => !_f.IsDefined(typeof(NonSerializedAttribute), false) && !_f.IsDefined(typeof(fsIgnoreAttribute), true))
                 .ToArray());
         }
 

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Code.Features.GridMove;
 using Code.Tools;
 using Entitas;
 using Gamelogic.Grids2;

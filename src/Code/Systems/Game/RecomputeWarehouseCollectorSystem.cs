@@ -56,9 +56,16 @@ namespace Code.Systems.Game
 
         protected override Collector<GameEntity> GetTrigger(IContext<GameEntity> _context)
         {
-            return _context.CreateCollector(
-                Matcher<GameEntity>.AnyOf(GameMatcher.Building, GameMatcher.Level, GameMatcher.PlayerOwned),
-                GroupEvent.AddedOrRemoved);
+            // One group per component: a single AnyOf group would miss the removal of one of them
+            // while another is still present.
+            return new Collector<GameEntity>(
+                new[]
+                {
+                    _context.GetGroup(GameMatcher.Building),
+                    _context.GetGroup(GameMatcher.Level),
+                    _context.GetGroup(GameMatcher.PlayerOwned)
+                },
+                new[] { GroupEvent.AddedOrRemoved, GroupEvent.AddedOrRemoved, GroupEvent.AddedOrRemoved });
         }
     }
 }

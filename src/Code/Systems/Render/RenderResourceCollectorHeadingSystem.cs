@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Code.Features;
 using Entitas;
 using UnityEngine;
 
