@@ -1,3 +1,4 @@
+// The host's inspector: fills the serialized fields that a scene leaves empty.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,6 @@
+// The host: does Unity's part for the game (the frame loop, the scenes, taps and clicks) as a console program.
 using System;
+using System.Threading;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -30,7 +32,8 @@ namespace Host
     ///   pause, resume  the app goes to the background and comes back
     ///   show           texts, buttons, camera and the tiles on screen
     ///   quit           quits (so does the end of input)
-    /// Each input (press, tap, pan, zoom, back) is followed by one frame. Tests call Boot() and Run().
+    /// Lines starting with '#' are skipped. Each input (press, tap, pan, zoom, back) is followed by one
+    /// frame. Tests call Boot() and Run().
     /// </summary>
     public static class Program
     {
@@ -91,25 +94,25 @@ namespace Host
                         break;
                     case "press":
                         Press(_command.Substring(_command.IndexOf("press") + 5).Trim());
-                        Engine.Step(STEP);
+                        Frame();
                         break;
                     case "tap":
                         Tap(new GridPoint2((int)Number(args[1]), (int)Number(args[2])));
-                        Engine.Step(STEP);
+                        Frame();
                         break;
                     case "pan":
                         Pan(Number(args[1]), Number(args[2]));
-                        Engine.Step(STEP);
+                        Frame();
                         Print("camera " + Format(Camera.main.transform.position));
                         break;
                     case "zoom":
                         CameraController.Instance.ManipulationGesture.Fire(Vector3.zero, Number(args[1]));
-                        Engine.Step(STEP);
+                        Frame();
                         Print("camera " + Format(Camera.main.transform.position));
                         break;
                     case "back":
                         Input.PressKey(KeyCode.Escape);
-                        Engine.Step(STEP);
+                        Frame();
                         break;
                     case "pause":
                         Engine.Pause(true);
@@ -136,6 +139,21 @@ namespace Host
             return output.ToString();
         }
 
+        /// <summary>
+        /// One frame. A threaded save freezes the simulation for as long as it takes in real time,
+        /// so frames of no game time are run until it has finished.
+        /// </summary>
+        static void Frame()
+        {
+            Engine.Step(STEP);
+            var appState = Contexts.sharedInstance.appState;
+            for (int i = 0; i < 10000 && appState.isFreezeSimForSaving; i++)
+            {
+                Thread.Sleep(1);
+                Engine.Step(0f);
+            }
+        }
+
         static void Print(string _line)
         {
             output.Append(_line).Append('\n');
@@ -155,7 +173,7 @@ namespace Host
         {
             for (int i = Mathf.CeilToInt(_seconds / STEP - 0.001f); i > 0; i--)
             {
-                Engine.Step(STEP);
+                Frame();
             }
         }
 
@@ -291,8 +309,6 @@ namespace Host
             Contexts contexts = Contexts.sharedInstance;
             Print(string.Format(CultureInfo.InvariantCulture, "t={0:0.0}s camera {1}", Time.time, Format(Camera.main.transform.position)));
             bool mapped = contexts.render.hasTerrainMap && contexts.render.hasTerrainRenderGrid;
-            Dictionary<GridPoint2, List<string>> overlays = new Dictionary<GridPoint2, List<string>>();
-
             Print("texts:");
             foreach (Component text in Object.FindObjectsOfType(typeof(TMP_Text)).Concat(Object.FindObjectsOfType(typeof(Text))).Cast<Component>())
             {
@@ -301,12 +317,7 @@ namespace Host
                 {
                     continue;
                 }
-                Transform overlay = OverlayOf(text.transform);
-                if (overlay != null && mapped)
-                {
-                    Overlays(overlays, overlay).Add("'" + value + "'");
-                }
-                else
+                if (OverlayOf(text.transform) == null || !mapped)
                 {
                     Print("  " + Path(text.gameObject) + ": " + value);
                 }
@@ -315,10 +326,9 @@ namespace Host
             Print("buttons:");
             foreach (GameObject go in Clickables())
             {
-                Transform overlay = OverlayOf(go.transform);
                 bool on = On<Selectable>(go).All(_s => _s.IsInteractable());
                 Print("  " + Path(go) + string.Concat(Tags(go).Select(_t => " #" + _t)) + (on ? string.Empty : " (off)")
-                      + (overlay != null && mapped ? " @" + TileOf(overlay) : string.Empty));
+                      + (OverlayOf(go.transform) != null && mapped ? " @" + TileOf(go.transform) : string.Empty));
             }
 
             if (!mapped)
@@ -326,13 +336,26 @@ namespace Host
                 Print("tiles: no map yet");
                 return;
             }
+            // the objects over the tiles (level labels, cell panels, claim buttons...) with their texts
+            Dictionary<GridPoint2, List<string>> overlays = new Dictionary<GridPoint2, List<string>>();
             foreach (Transform root in OVERLAY_ROOTS.Select(GameObject.Find).Where(_r => _r != null).Select(_r => _r.transform))
             {
-                foreach (Transform instance in root)
+                foreach (Transform child in root)
                 {
-                    if (instance.gameObject.activeInHierarchy && !instance.GetComponent<Canvas>())
+                    // shared canvases (CellStateRoot's "Dynamic") hold parts moved out of the panels
+                    foreach (Transform instance in child.GetComponent<Canvas>() ? child.Cast<Transform>() : new[] { child })
                     {
-                        Overlays(overlays, instance).Insert(0, instance.name.Replace("Prefab(Clone)", string.Empty));
+                        if (!instance.gameObject.activeInHierarchy)
+                        {
+                            continue;
+                        }
+                        GridPoint2 tile = TileOf(instance);
+                        if (!overlays.TryGetValue(tile, out List<string> list))
+                        {
+                            overlays[tile] = list = new List<string>();
+                        }
+                        list.Add(instance.name.Replace("Prefab(Clone)", string.Empty) + string.Concat(instance.GetComponentsInChildren<TMP_Text>()
+                            .Select(_t => Clean(_t.text)).Where(_t => _t.Length > 0).Select(_t => " '" + _t + "'")));
                     }
                 }
             }
@@ -369,7 +392,7 @@ namespace Host
                     .Append(cell.InvalidBuildTarget ? " invalid" : string.Empty);
                 if (overlays.TryGetValue(point, out List<string> extra))
                 {
-                    line.Append(" | ").Append(string.Join(" ", extra));
+                    line.Append(" | ").Append(string.Join(" | ", extra));
                 }
                 Print(line.ToString());
             }
@@ -397,16 +420,6 @@ namespace Host
         static GridPoint2 TileOf(Transform _t)
         {
             return Contexts.sharedInstance.render.terrainMap.Map.WorldToGrid(_t.position).ToGridPoint2Round();
-        }
-
-        static List<string> Overlays(Dictionary<GridPoint2, List<string>> _overlays, Transform _instance)
-        {
-            GridPoint2 tile = TileOf(_instance);
-            if (!_overlays.TryGetValue(tile, out List<string> list))
-            {
-                _overlays[tile] = list = new List<string>();
-            }
-            return list;
         }
     }
 }

@@ -1,3 +1,4 @@
+// The host's scenes and Resources: what the Unity editor would have authored for the game.
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -99,9 +99,10 @@ namespace Code
         private void CreateTimeLeap(double _seconds)
         {
             var leap = contexts.gameEvents.CreateEntity();
-            leap.AddTimeLeapEvent(_seconds);
             var now = contexts.game.hasCurrentTime ? contexts.game.currentTime.Time : 0f;
+            // The stamp goes first: adding the leap can run the fast-forward at once.
             leap.AddTimestamp(now, 0, now);
+            leap.AddTimeLeapEvent(_seconds);
         }
 
         /// <summary>

@@ -7,9 +7,8 @@ namespace Code.Features.Quests
 {
     /// <summary>
     /// Moves quests from step to step: a listening step whose top-level conditions are all
-    /// fulfilled stops listening and its next steps start. A step that starts listening, also one
-    /// restored from a save, runs its activation actions. The ids of the listening steps are kept
-    /// in the meta state, so a load can restore them.
+    /// fulfilled runs its activation actions, stops listening and its next steps start listening.
+    /// The ids of the listening steps are kept in the meta state, so a load can restore them.
     /// </summary>
     [UsedImplicitly]
     public class StepActivationSystem : IInitializeSystem, IExecuteSystem
@@ -17,7 +16,7 @@ namespace Code.Features.Quests
         private readonly Contexts contexts;
 
         private IGroup<QuestEntity> listeningSteps;
-        private ICollector<QuestEntity> activatedSteps;
+        private int savedCount;
 
         public StepActivationSystem(Contexts _contexts)
         {
@@ -27,7 +26,7 @@ namespace Code.Features.Quests
         public void Initialize()
         {
             listeningSteps = contexts.quest.GetGroup(QuestMatcher.AllOf(QuestMatcher.Step, QuestMatcher.Listening));
-            activatedSteps = contexts.quest.CreateCollector(QuestMatcher.AllOf(QuestMatcher.Step, QuestMatcher.Listening));
+            savedCount = listeningSteps.count;
         }
 
         public void Execute()
@@ -40,6 +39,7 @@ namespace Code.Features.Quests
                     continue;
                 }
 
+                RunActivationActions(step);
                 step.isListening = false;
                 changed = true;
                 if (!step.hasStepNext)
@@ -57,35 +57,25 @@ namespace Code.Features.Quests
                 }
             }
 
-            // A step that was switched on and off again before this pass runs nothing.
-            foreach (var step in activatedSteps.collectedEntities.ToList())
-            {
-                changed = true;
-                if (step.isEnabled && step.isListening)
-                {
-                    RunActivationActions(step);
-                }
-            }
-
-            activatedSteps.ClearCollectedEntities();
-
-            if (changed)
+            // Steps restored by a load or created listening change the set without a step moving on.
+            if (changed || listeningSteps.count != savedCount)
             {
                 contexts.gameMetaState.ReplaceQuestActiveStepState(
                     listeningSteps.GetEntities().Select(_step => _step.stepId.Value).ToList());
+                savedCount = listeningSteps.count;
             }
         }
 
         /// <summary>
         /// Only the step's own conditions count; nested ones reach it through their parent. A step
-        /// without conditions stays where it is.
+        /// without conditions, such as the last one of a quest, runs at once.
         /// </summary>
         private bool AreConditionsFulfilled(QuestEntity _step)
         {
             var conditions = contexts.quest.GetEntitiesWithStepIdRef(_step.stepId.Value)
                 .Where(_entity => _entity.hasConditionId && !_entity.hasParentCondition)
                 .ToList();
-            return conditions.Count > 0 && conditions.All(_condition => _condition.isConditionFulfilled);
+            return conditions.All(_condition => _condition.isConditionFulfilled);
         }
 
         private void RunActivationActions(QuestEntity _step)

@@ -6,9 +6,9 @@ using Entitas;
 namespace Code.Systems.Input
 {
     /// <summary>
-    /// Handles a tap on a cell's production panel: the cell gets BalanceTools.GetTapAmount of the
-    /// resource its terrain yields (forest wood, grassland food), stored like production with the
-    /// flying transfer shown on the cell. Cells that cannot store that resource get nothing.
+    /// Handles a tap on a cell's production panel: BalanceTools.GetTapAmount of the resource its
+    /// terrain yields (forest wood, grassland food) goes to the closest global storage, with the
+    /// transfer flying from the tapped cell.
     /// </summary>
     public class CollectInputCommandProcessor : ReactiveSystem<InputEntity>, ICleanupSystem
     {
@@ -30,20 +30,22 @@ namespace Code.Systems.Input
             {
                 var pos = e.collectInputCommand.Pos;
                 var cell = contexts.game.GetGridEntity(pos);
-                if (cell == null || !cell.isPlayerOwned || !cell.hasResourceProducer || !cell.hasTerrain
-                    || !cell.hasResourceLimitTable)
+                if (cell == null || !cell.isPlayerOwned || !cell.hasResourceProducer || !cell.hasTerrain)
                 {
                     continue;
                 }
 
                 var type = BalanceTools.TapResourceTypeForTerrain(cell.terrain.Type);
-                // A limit of 0 would make TryStoreInCell flag the cell as full.
-                if (type == ResourceType.Count || cell.resourceLimitTable.Max[(int)type] <= 0)
+                var storage = contexts.game
+                    .GetGroup(GameMatcher.AllOf(GameMatcher.GlobalResourceProvider, GameMatcher.ResourceTable))
+                    .FindClosest(pos, _entity => true);
+                if (type == ResourceType.Count || storage == null)
                 {
                     continue;
                 }
 
-                EconomyUtils.TryStoreInCell(contexts, cell, BalanceTools.GetTapAmount(), (int)type, pos, pos, false);
+                EconomyUtils.TryStoreInCell(contexts, storage, BalanceTools.GetTapAmount(), (int)type, pos,
+                    storage.GetCellPosition(), false);
             }
         }
 
