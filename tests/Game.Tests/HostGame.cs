@@ -1,0 +1,42 @@
+using System.IO;
+using System.Linq;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// Drives the game as host/ joins it: scene 1 built, the controller running the systems, and
+    /// the host's typed commands for input.
+    /// </summary>
+    public static class HostGame
+    {
+        /// <summary>
+        /// Starts the game at scene 0; a fresh start has no save.
+        /// </summary>
+        public static void Start(bool _fresh = true)
+        {
+            if (_fresh && File.Exists("PlayerPrefs.json"))
+            {
+                File.Delete("PlayerPrefs.json");
+            }
+
+            Host.Program.Boot();
+        }
+
+        /// <summary>
+        /// Runs the commands in order and returns what they printed.
+        /// </summary>
+        public static string Run(params string[] _commands)
+        {
+            return string.Concat(_commands.Select(Host.Program.Run));
+        }
+
+        /// <summary>
+        /// The tutorial's first steps: the welcome message, then claiming the first tile (-1,0).
+        /// </summary>
+        public static string ClaimFirstTile()
+        {
+            return Run("wait 3", "press BTN_TUTORIALMESSAGE_OK", "wait 1", "tap -1 0", "wait 1", "press BTN_CLAIMLAND",
+                "wait 3");
+        }
+    }
+}
