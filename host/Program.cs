@@ -301,6 +301,7 @@ namespace Host
         static string Clean(string _text)
         {
             string text = Regex.Replace(_text, "<sprite name=\"?(\\w+)\"?>", "[$1]");
+            text = Regex.Replace(text, "<uppercase>(.*?)</uppercase>", _m => _m.Groups[1].Value.ToUpperInvariant());
             return Regex.Replace(text, "<[^>]*>", string.Empty).Replace("\n", " / ").Trim();
         }
 

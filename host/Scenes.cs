@@ -94,6 +94,7 @@ namespace Host
             "UI/Views/ContextBuildListView/ListContainer/Element BuildListElement",
             "UI/Views/ReallyClaimLandView! ReallyClaimLandView",
             "UI/Views/ReallyClaimLandView/ok Button #BTN_CLAIMLAND",
+            "UI/Views/ReallyClaimLandView/unlocksRoot/unlocksText TextMeshProUGUI",
             "UI/Views/ReallyReplaceExistingBuildingView! ReallyReplaceExistingBuildingView",
             "UI/Views/ClaimLandEffectPopupView! ClaimLandEffectPopupView",
             "UI/Views/ClaimLandEffectPopupView/okButton Button #BTN_CLAIMEFFECT_POPUP_OK",

@@ -18,6 +18,11 @@ namespace Game.Tests
             {
                 File.Delete("PlayerPrefs.json");
             }
+            if (_fresh)
+            {
+                // the prefs of an earlier start in this process are still in memory
+                UnityEngine.PlayerPrefs.DeleteAll();
+            }
 
             Host.Program.Boot();
         }

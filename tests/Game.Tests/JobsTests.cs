@@ -15,7 +15,7 @@ namespace Game.Tests
 
             var claimed = HostGame.ClaimFirstTile() + HostGame.Run("show");
 
-            Assert.Contains("(-1, 0) Grassland_Settlement L1 owned", claimed);
+            Assert.Contains("(-1, 0) Grassland L1 owned", claimed);
             Assert.Contains("Gather some food", claimed);
         }
     }

@@ -11,7 +11,11 @@ namespace Code.Features
         /// </summary>
         None,
         NotSet = None,
-        Settlement,
+        /// <summary>
+        /// Claimed land with no building on it: the same value as None, so the build list opens
+        /// on it and a building needs no replace confirmation.
+        /// </summary>
+        Settlement = None,
         Village,
         Woodcutter,
         Sawmill,

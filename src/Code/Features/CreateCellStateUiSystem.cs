@@ -26,9 +26,10 @@ namespace Code.Features
         }
 
         /// <summary>
-        /// Entities whose Position was removed are skipped entirely.
+        /// Terrain whose Position was removed is skipped entirely. Destroyed entities (a reset
+        /// destroys them all) pass, so their panels are taken down.
         /// </summary>
-        protected override bool Filter(GameEntity _entity) => _entity.hasPosition;
+        protected override bool Filter(GameEntity _entity) => _entity.hasPosition || !_entity.hasTerrain;
 
         public void Initialize()
         {

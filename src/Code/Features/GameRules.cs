@@ -160,7 +160,7 @@ namespace Code.Features
 
         static bool IsPlayerBuildable(BuildingType _type)
         {
-            return _type != BuildingType.None && _type != BuildingType.Count && !IsPermanentMapBuilding(_type);
+            return _type != BuildingType.Count && !IsPermanentMapBuilding(_type);
         }
 
         static bool IsValidTerrain(BuildingType _type, TerrainType _terrain)

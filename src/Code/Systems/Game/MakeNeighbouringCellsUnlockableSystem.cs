@@ -94,7 +94,7 @@ namespace Code.Systems.Game {
 		}
 
 		protected override Collector<GameEntity> GetTrigger(IContext<GameEntity> _context) {
-			return _context.CreateCollector(GameMatcher.LockState);
+			return _context.CreateCollector(GameMatcher.LockState, GroupEvent.AddedOrRemoved);
 		}
 	}
 }

@@ -8,7 +8,7 @@ namespace Code.Systems.Input
     /// <summary>
     /// Handles a tap on a cell's production panel: BalanceTools.GetTapAmount of the resource its
     /// terrain yields (forest wood, grassland food) goes to the closest global storage, with the
-    /// transfer flying from the tapped cell.
+    /// transfer flying from the tapped cell. A tap on a full cell also collects what it stores.
     /// </summary>
     public class CollectInputCommandProcessor : ReactiveSystem<InputEntity>, ICleanupSystem
     {
@@ -46,6 +46,18 @@ namespace Code.Systems.Input
 
                 EconomyUtils.TryStoreInCell(contexts, storage, BalanceTools.GetTapAmount(), (int)type, pos,
                     storage.GetCellPosition(), false);
+
+                // A full cell is collected: its stock goes to the same storage, and production resumes.
+                if (cell.HasAllCellStateFlags(CellStates.StorageFull) && cell.hasResourceTable)
+                {
+                    for (var i = 0; i < ResourceTools.NUMRES; i++)
+                    {
+                        var collected = EconomyUtils.TrySpendFromCellAndSendEvents(contexts,
+                            cell.resourceTable.Amount[i], i, cell, storage.GetCellPosition());
+                        EconomyUtils.TryStoreInCell(contexts, storage, collected, i, storage.GetCellPosition(),
+                            storage.GetCellPosition(), false);
+                    }
+                }
             }
         }
 

@@ -38,6 +38,7 @@ namespace Code.Systems.Input
             Watch(contexts.game.GetGroup(GameMatcher.LockState));
             Watch(contexts.game.GetGroup(GameMatcher.Hidden));
             Watch(contexts.gameMetaState.GetGroup(GameMetaStateMatcher.ContentLockState));
+            Watch(contexts.viewModel.GetGroup(ViewModelMatcher.TotalAvailableResources));
         }
 
         public void Execute()

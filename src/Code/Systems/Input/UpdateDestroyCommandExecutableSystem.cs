@@ -27,7 +27,6 @@ namespace Code.Systems.Input
             var executable = cell != null
                              && cell.isPlayerOwned
                              && cell.hasBuilding
-                             && cell.building.Data != BuildingType.None
                              && !GameRules.IsPermanentMapBuilding(cell.building.Data)
                              && (cell.building.Data != BuildingType.Settlement || ownedCells.count > 2);
             contexts.input.isIsDestroyCommandExecutable = executable;

@@ -1,13 +1,14 @@
 using Code.Features;
+using Code.Systems.Game;
 using Code.Tools;
 using Entitas;
 
 namespace Code.Systems.Render
 {
     /// <summary>
-    /// Hides the production part of a visible cell panel while its producer is paused (storage
-    /// full or inputs missing) and shows it while it runs. Checked every frame, since the panel
-    /// turns its parts back on when it is enabled.
+    /// Hides the production part of a visible cell panel while its producer is paused for missing
+    /// inputs or upkeep, and shows it otherwise. Checked every frame, since the panel turns its
+    /// parts back on when it is enabled.
     /// </summary>
     public class RenderResourceProducerNoProductionSystem : IInitializeSystem, IExecuteSystem
     {
@@ -34,10 +35,12 @@ namespace Code.Systems.Render
                     continue;
                 }
 
+                // A full cell keeps it: tapping it collects the stock.
                 var view = viewModel.cellStateViewLink.View;
-                if (view.ProductionInfoVisible != e.isWaiting)
+                var visible = !ResourceProducerTools.IsStalled(e);
+                if (view.ProductionInfoVisible != visible)
                 {
-                    view.ProductionInfoVisible = e.isWaiting;
+                    view.ProductionInfoVisible = visible;
                 }
             }
         }
