@@ -1,9 +1,9 @@
 // Stand-in for the IronSource ads SDK (IronSource, IronSourceEvents, IronSourceAdUnits, IronSourcePlacement, IronSourceError: rewarded videos), written from the game's callers.
 //
-// No ad network here: no rewarded video is available unless a test calls
-// IronSource.Agent.SetRewardedVideoAvailable(true); showing one then at once raises
+// No ad network here: a rewarded video is available, and showing one at once raises
 // onRewardedVideoAdRewardedEvent (with the placement shown) and then onRewardedVideoAdClosedEvent.
-// Without one, showing raises onRewardedVideoAdShowFailedEvent. Every call prints one line.
+// The host may call IronSource.Agent.SetRewardedVideoAvailable(false) to have none; showing one
+// then raises onRewardedVideoAdShowFailedEvent. Every call prints one line.
 using System;
 using UnityEngine;
 
@@ -11,7 +11,7 @@ public class IronSource
 {
     private static readonly IronSource agent = new IronSource();
 
-    private bool rewardedVideoAvailable;
+    private bool rewardedVideoAvailable = true;
 
     public static IronSource Agent
     {

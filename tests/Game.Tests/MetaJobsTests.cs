@@ -42,34 +42,26 @@ namespace Game.Tests
         [Fact]
         public void TimeAwayIsFastForwardedAndARewardedVideoDoublesIt()
         {
-            IronSource.Agent.SetRewardedVideoAvailable(true);
-            try
-            {
-                HostGame.Start();
-                HostGame.Run("wait 1");
-                Built(BuildingType.Foodgatherer, 1, 0);
-                Built(BuildingType.FoodStore, -1, 0);
-                HostGame.Run("wait 3");
-                MoveSaveBack(TimeSpan.FromHours(1));
+            HostGame.Start();
+            HostGame.Run("wait 1");
+            Built(BuildingType.Foodgatherer, 1, 0);
+            Built(BuildingType.FoodStore, -1, 0);
+            HostGame.Run("wait 3");
+            MoveSaveBack(TimeSpan.FromHours(1));
 
-                HostGame.Start(false);
-                string away = HostGame.Run("wait 2", "show");
-                double gained = Contexts.sharedInstance.gameEvents.fastforwardResultEvent.ResourcesGained[0];
-                string doubled = HostGame.Run("press FastForwardResultView/doubleButton", "wait 2", "show");
-                string applied = HostGame.Run("press FastForwardResultView/okButton", "wait 1", "show");
+            HostGame.Start(false);
+            string away = HostGame.Run("wait 2", "show");
+            double gained = Contexts.sharedInstance.gameEvents.fastforwardResultEvent.ResourcesGained[0];
+            string doubled = HostGame.Run("press FastForwardResultView/doubleButton", "wait 2", "show");
+            string applied = HostGame.Run("press FastForwardResultView/okButton", "wait 1", "show");
 
-                Assert.Contains("FastForwardResultView/timeText: 1h 0m", away);
-                Assert.Contains("FastForwardResultView/resourceText: " + gained.ToIdleNum() + "[food]", away);
-                Assert.Contains("FastForwardResultView/resourceText: 2x " + gained.ToIdleNum() + "[food]", doubled);
-                Assert.Contains("FastForwardResultView/doubleButton (off)", doubled);
-                Assert.DoesNotContain("FastForwardResultView/timeText", applied);
-                double stored = Contexts.sharedInstance.game.GetGridEntity(new GridPoint2(-1, 0)).resourceTable.Amount[0];
-                Assert.InRange(stored, 2 * gained, 2 * gained + 10);
-            }
-            finally
-            {
-                IronSource.Agent.SetRewardedVideoAvailable(false);
-            }
+            Assert.Contains("FastForwardResultView/timeText: 1h 0m", away);
+            Assert.Contains("FastForwardResultView/resourceText: " + gained.ToIdleNum() + "[food]", away);
+            Assert.Contains("FastForwardResultView/resourceText: 2x " + gained.ToIdleNum() + "[food]", doubled);
+            Assert.Contains("FastForwardResultView/doubleButton (off)", doubled);
+            Assert.DoesNotContain("FastForwardResultView/timeText", applied);
+            double stored = Contexts.sharedInstance.game.GetGridEntity(new GridPoint2(-1, 0)).resourceTable.Amount[0];
+            Assert.InRange(stored, 2 * gained, 2 * gained + 10);
         }
 
         [Fact]
