@@ -30,7 +30,7 @@ namespace Host
     ///   zoom FACTOR    pinches (FACTOR above 1 spreads the fingers: zooms in)
     ///   back           the back key
     ///   pause, resume  the app goes to the background and comes back
-    ///   show           texts, buttons, camera and the tiles on screen
+    ///   show           texts, buttons, camera, the tiles on screen and the carts
     ///   quit           quits (so does the end of input)
     /// Lines starting with '#' are skipped. Each input (press, tap, pan, zoom, back) is followed by one
     /// frame. Tests call Boot() and Run().
@@ -400,6 +400,18 @@ namespace Host
             if (undiscovered > 0)
             {
                 Print("  + " + undiscovered + " undiscovered");
+            }
+            // the carts' views where they are drawn, with the tile they are on and what they carry
+            GameEntity[] carts = contexts.game.GetGroup(GameMatcher.AllOf(GameMatcher.ResourceCollector, GameMatcher.View)).GetEntities();
+            if (carts.Length > 0)
+            {
+                Print("carts:");
+            }
+            foreach (GameEntity cart in carts)
+            {
+                Transform view = cart.view.Go.transform;
+                Print("  cart of " + cart.resourceCollector.Home + " at " + Format(view.position) + " on " + TileOf(view)
+                      + (cart.hasResourcePacket ? string.Format(CultureInfo.InvariantCulture, " carrying {0:0.#} {1}", cart.resourcePacket.Amount, cart.resourcePacket.Type) : string.Empty));
             }
         }
 

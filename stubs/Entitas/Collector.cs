@@ -1,5 +1,4 @@
 // Stand-in for Entitas' collectors and trigger helpers (entities gathered from group events), written from the game's callers.
-using System;
 using System.Collections.Generic;
 
 namespace Entitas

@@ -16,7 +16,6 @@ namespace Entitas
 
     public interface IContexts
     {
-        IContext[] allContexts { get; }
     }
 
     /// <summary>

@@ -1,5 +1,4 @@
 // Stand-in for FullSerializer's fsData (a JSON value tree), written from the game's callers.
-using System.Collections.Generic;
 
 namespace FullSerializer
 {

@@ -35,10 +35,6 @@ namespace FullSerializer
             };
         }
 
-        public bool Succeeded => !failed;
-
-        public bool Failed => failed;
-
         public bool HasWarnings => messages != null && messages.Length > 0;
 
         public IEnumerable<string> RawMessages => messages ?? Array.Empty<string>();

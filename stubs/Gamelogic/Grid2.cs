@@ -12,7 +12,6 @@ namespace Gamelogic.Grids2
     {
         public struct PointCellPair
         {
-            public GridPoint2 point;
             public T cell;
         }
 
@@ -64,7 +63,7 @@ namespace Gamelogic.Grids2
         {
             foreach (var point in shape.Points)
             {
-                yield return new PointCellPair { point = point, cell = cells[Index(point)] };
+                yield return new PointCellPair { cell = cells[Index(point)] };
             }
         }
 

@@ -2,8 +2,7 @@
 //
 // No ad network here: a rewarded video is available, and showing one at once raises
 // onRewardedVideoAdRewardedEvent (with the placement shown) and then onRewardedVideoAdClosedEvent.
-// The host may call IronSource.Agent.SetRewardedVideoAvailable(false) to have none; showing one
-// then raises onRewardedVideoAdShowFailedEvent. Every call prints one line.
+// Every call prints one line.
 using System;
 using UnityEngine;
 
@@ -51,20 +50,6 @@ public class IronSource
         IronSourceEvents.RaiseRewarded(new IronSourcePlacement(_placementName));
         IronSourceEvents.RaiseClosed();
     }
-
-    /// <summary>
-    /// Host-facing: sets whether a rewarded video can be shown and reports a change through
-    /// onRewardedVideoAvailabilityChangedEvent.
-    /// </summary>
-    public void SetRewardedVideoAvailable(bool _available)
-    {
-        Debug.Log("[IronSource] rewarded video available: " + _available);
-        if (rewardedVideoAvailable != _available)
-        {
-            rewardedVideoAvailable = _available;
-            IronSourceEvents.RaiseAvailabilityChanged(_available);
-        }
-    }
 }
 
 /// <summary>
@@ -93,11 +78,6 @@ public class IronSourceEvents : MonoBehaviour
     internal static void RaiseShowFailed(IronSourceError _error)
     {
         onRewardedVideoAdShowFailedEvent?.Invoke(_error);
-    }
-
-    internal static void RaiseAvailabilityChanged(bool _available)
-    {
-        onRewardedVideoAvailabilityChangedEvent?.Invoke(_available);
     }
 }
 

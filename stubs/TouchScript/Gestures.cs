@@ -36,9 +36,6 @@ namespace TouchScript.Gestures
         /// </summary>
         public enum ProjectionType
         {
-            Layer,
-            Object,
-            Global
         }
 
         /// <summary>
@@ -48,7 +45,6 @@ namespace TouchScript.Gestures
         public enum TransformType
         {
             Translation = 1,
-            Rotation = 2,
             Scaling = 4
         }
 

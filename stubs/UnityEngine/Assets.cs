@@ -1,7 +1,6 @@
 // Stand-in for Unity's UnityEngine.Resources, TextAsset and Sprite, written from the game's callers.
 using System;
 using System.Collections.Generic;
-using System.Text;
 
 namespace UnityEngine
 {
@@ -106,11 +105,6 @@ namespace UnityEngine
         public string text
         {
             get { return m_Text; }
-        }
-
-        public byte[] bytes
-        {
-            get { return Encoding.UTF8.GetBytes(m_Text); }
         }
     }
 

@@ -60,13 +60,6 @@ namespace UnityEngine
             get { return m_IsDone; }
         }
 
-        public float progress
-        {
-            get { return m_IsDone ? 1f : 0f; }
-        }
-
-        public bool allowSceneActivation { get; set; } = true;
-
         public override bool keepWaiting
         {
             get { return !m_IsDone; }

@@ -5,9 +5,7 @@
 //                                  Update; resume coroutines (yield null, WaitForSeconds,
 //                                  AsyncOperation, Coroutine, nested IEnumerator); LateUpdate;
 //                                  then pending Destroy calls and a pending scene load.
-//   Engine.Pause(bool) / Engine.Focus(bool)
-//                                  OnApplicationPause(bool) / OnApplicationFocus(bool) to every
-//                                  awake behaviour on an active object.
+//   Engine.Pause(bool)             OnApplicationPause(bool) to every awake behaviour on an active object.
 //   Engine.Quit()                  OnApplicationQuit to all, PlayerPrefs.Save(), then every live
 //                                  object is destroyed (OnDisable, OnDestroy).
 //   Engine.Build(Action)           runs the action with Awake/OnEnable held back until it returns,
@@ -83,11 +81,6 @@ namespace UnityEngine
         public static void Pause(bool _paused)
         {
             SendToAwake("OnApplicationPause", _paused);
-        }
-
-        public static void Focus(bool _focused)
-        {
-            SendToAwake("OnApplicationFocus", _focused);
         }
 
         public static void Quit()
@@ -229,7 +222,7 @@ namespace UnityEngine
                 return cached;
             }
             MethodInfo found = null;
-            bool takesBool = _name == "OnApplicationPause" || _name == "OnApplicationFocus";
+            bool takesBool = _name == "OnApplicationPause";
             for (Type t = _type; t != null && t != typeof(MonoBehaviour) && found == null; t = t.BaseType)
             {
                 foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))

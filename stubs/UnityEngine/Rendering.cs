@@ -14,12 +14,6 @@ namespace UnityEngine
     {
         [SerializeField] private float m_FieldOfView = 60f;
 
-        public float fieldOfView
-        {
-            get { return m_FieldOfView; }
-            set { m_FieldOfView = value; }
-        }
-
         public int pixelWidth
         {
             get { return 1080; }
@@ -118,16 +112,6 @@ namespace UnityEngine
             m_Values[name] = value;
         }
 
-        public Color GetColor(string name)
-        {
-            return m_Values.TryGetValue(name, out object v) && v is Color c ? c : default(Color);
-        }
-
-        public float GetFloat(string name)
-        {
-            return m_Values.TryGetValue(name, out object v) && v is float f ? f : 0f;
-        }
-
         internal void CopyTo(MaterialPropertyBlock _dest)
         {
             _dest.m_Values.Clear();
@@ -149,11 +133,6 @@ namespace UnityEngine
         {
             s_Floats[name] = value;
         }
-
-        public static float GetGlobalFloat(string name)
-        {
-            return s_Floats.TryGetValue(name, out float v) ? v : 0f;
-        }
     }
 
     /// <summary>
@@ -161,15 +140,8 @@ namespace UnityEngine
     /// </summary>
     public abstract class Renderer : Component
     {
-        [SerializeField] private bool m_Enabled = true;
         [SerializeField] private int m_SortingOrder;
         readonly MaterialPropertyBlock m_Block = new MaterialPropertyBlock();
-
-        public bool enabled
-        {
-            get { return m_Enabled; }
-            set { m_Enabled = value; }
-        }
 
         public int sortingOrder
         {
@@ -185,11 +157,6 @@ namespace UnityEngine
         public void SetPropertyBlock(MaterialPropertyBlock properties)
         {
             properties.CopyTo(m_Block);
-        }
-
-        public void GetPropertyBlock(MaterialPropertyBlock dest)
-        {
-            m_Block.CopyTo(dest);
         }
     }
 
@@ -235,11 +202,6 @@ namespace UnityEngine
         public void SetPositions(Vector3[] positions)
         {
             Array.Copy(positions, m_Positions, Math.Min(positions.Length, m_Positions.Length));
-        }
-
-        public Vector3 GetPosition(int index)
-        {
-            return m_Positions[index];
         }
     }
 
@@ -294,12 +256,6 @@ namespace UnityEngine
     {
         [SerializeField] private float m_Time;
         [SerializeField] private float m_Value;
-
-        public Keyframe(float time, float value)
-        {
-            m_Time = time;
-            m_Value = value;
-        }
 
         public float time
         {

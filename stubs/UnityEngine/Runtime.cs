@@ -16,7 +16,6 @@ namespace UnityEngine
     {
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
-        public static float unscaledDeltaTime { get { return deltaTime; } }
         public static float realtimeSinceStartup { get; private set; }
         public static int frameCount { get; private set; }
 
@@ -64,7 +63,6 @@ namespace UnityEngine
     public enum LogType
     {
         Error,
-        Assert,
         Warning,
         Log,
         Exception
@@ -120,16 +118,6 @@ namespace UnityEngine
         public static string version
         {
             get { return "1.0"; }
-        }
-
-        public static string persistentDataPath
-        {
-            get { return Directory.GetCurrentDirectory(); }
-        }
-
-        public static bool isEditor
-        {
-            get { return false; }
         }
 
         /// <summary>
@@ -242,46 +230,10 @@ namespace UnityEngine
         {
             return TryGet(key, JsonValueKind.Number, out JsonElement v) && v.TryGetInt32(out int i) ? i : defaultValue;
         }
-
-        public static int GetInt(string key)
-        {
-            return GetInt(key, 0);
-        }
-
-        public static void SetFloat(string key, float value)
-        {
-            Set(key, value);
-        }
-
-        public static float GetFloat(string key, float defaultValue)
-        {
-            return TryGet(key, JsonValueKind.Number, out JsonElement v) ? v.GetSingle() : defaultValue;
-        }
-
-        public static float GetFloat(string key)
-        {
-            return GetFloat(key, 0f);
-        }
     }
 
     public static class Random
     {
-        static readonly System.Random s_Random = new System.Random();
-
-        public static float value
-        {
-            get { return (float)s_Random.NextDouble(); }
-        }
-
-        public static float Range(float minInclusive, float maxInclusive)
-        {
-            return minInclusive + (float)s_Random.NextDouble() * (maxInclusive - minInclusive);
-        }
-
-        public static int Range(int minInclusive, int maxExclusive)
-        {
-            return maxExclusive > minInclusive ? s_Random.Next(minInclusive, maxExclusive) : minInclusive;
-        }
     }
 
     public static class StackTraceUtility

@@ -6,8 +6,6 @@ namespace UnityEngine.Analytics
 {
     public enum AnalyticsResult
     {
-        Ok,
-        NotInitialized,
         AnalyticsDisabled
     }
 

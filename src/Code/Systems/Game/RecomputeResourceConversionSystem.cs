@@ -11,11 +11,8 @@ namespace Code.Systems.Game
     /// </summary>
     public class RecomputeResourceConversionSystem : ReactiveSystem<GameEntity>
     {
-        private readonly Contexts contexts;
-
         public RecomputeResourceConversionSystem(Contexts _contexts) : base(_contexts.game)
         {
-            contexts = _contexts;
         }
 
         protected override bool Filter(GameEntity _entity)

@@ -10,11 +10,8 @@ namespace Code.Systems.Game
     /// </summary>
     public class RecomputeWarehouseCollectorSystem : ReactiveSystem<GameEntity>
     {
-        private readonly Contexts contexts;
-
         public RecomputeWarehouseCollectorSystem(Contexts _contexts) : base(_contexts.game)
         {
-            contexts = _contexts;
         }
 
         protected override bool Filter(GameEntity _entity)

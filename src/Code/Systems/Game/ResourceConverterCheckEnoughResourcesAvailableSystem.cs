@@ -16,11 +16,8 @@ namespace Code.Systems.Game
         /// </summary>
         private const double EPSILON = 1e-9;
 
-        private readonly Contexts contexts;
-
         public ResourceConverterCheckEnoughResourcesAvailableSystem(Contexts _contexts) : base(_contexts.game)
         {
-            contexts = _contexts;
         }
 
         protected override bool Filter(GameEntity _entity)

@@ -12,11 +12,8 @@ namespace Code.Systems.Game
     /// </summary>
     public class ResourceConverterRemoveUsedResources : ReactiveSystem<GameEntity>
     {
-        private readonly Contexts contexts;
-
         public ResourceConverterRemoveUsedResources(Contexts _contexts) : base(_contexts.game)
         {
-            contexts = _contexts;
         }
 
         protected override bool Filter(GameEntity _entity)

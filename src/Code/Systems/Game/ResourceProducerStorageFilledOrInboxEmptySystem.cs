@@ -10,11 +10,8 @@ namespace Code.Systems.Game
     /// </summary>
     public class ResourceProducerStorageFilledOrInboxEmptySystem : ReactiveSystem<GameEntity>
     {
-        private readonly Contexts contexts;
-
         public ResourceProducerStorageFilledOrInboxEmptySystem(Contexts _contexts) : base(_contexts.game)
         {
-            contexts = _contexts;
         }
 
         protected override bool Filter(GameEntity _entity)

@@ -12,11 +12,8 @@ namespace Code.Systems.Render
     /// </summary>
     public class RenderCellProducedResourceStorageSystem : ReactiveSystem<GameEntity>
     {
-        private readonly Contexts contexts;
-
         public RenderCellProducedResourceStorageSystem(Contexts _contexts) : base(_contexts.game)
         {
-            contexts = _contexts;
         }
 
         protected override bool Filter(GameEntity _entity)

@@ -12,11 +12,8 @@ namespace Code.Systems.Render
     /// </summary>
     public class RenderResourceProductionInfoSystem : ReactiveSystem<GameEntity>
     {
-        private readonly Contexts contexts;
-
         public RenderResourceProductionInfoSystem(Contexts _contexts) : base(_contexts.game)
         {
-            contexts = _contexts;
         }
 
         protected override bool Filter(GameEntity _entity)
