@@ -170,8 +170,12 @@ namespace Code.Features
                         // add at least part of it
                         var resourceBefore = producerCell.resourceTable.Amount[resourceType];
                         // The overflow beyond the budget goes into storage, clamped to the cell's
-                        // limit; only the amount actually stored counts toward the total.
-                        var resourceAfter = Math.Min(producerCell.resourceLimitTable.Max[resourceType],
+                        // limit; only the amount actually stored counts toward the total. A cell
+                        // without a limit table (a settlement) has no storage and keeps nothing.
+                        var limit = producerCell.hasResourceLimitTable
+                            ? producerCell.resourceLimitTable.Max[resourceType]
+                            : resourceBefore;
+                        var resourceAfter = Math.Min(limit,
                             producedAmount + producerCell.resourceTable.Amount[resourceType]);
 
                         producerCell.resourceTable.Amount[resourceType] = resourceAfter;
