@@ -39,17 +39,17 @@ namespace Game.Tests
         public void ClaimingLandDrainsItsCostOverTimeAndMakesTheNeighboursClaimable()
         {
             StartPastTheTutorial("-1 0");
-            Give(1000);
+            HostGame.Give(1000);
             Assert.Contains("Too Far From Border", HostGame.Run("wait 0.1", "tap 0 -2", "show"));
             Assert.Contains("ReallyClaimLandView/messageText: 300[food]", HostGame.Run("tap -1 -1", "show"));
 
             var building = HostGame.Run("press BTN_CLAIMLAND", "wait 0.5", "show");
             Assert.Contains("(-1, -1) Grassland unlockable constructing", building);
-            Assert.InRange(Food(), 701, 999);
+            Assert.InRange(HostGame.Food(), 701, 999);
 
             var claimed = HostGame.Run("wait 2", "show");
             Assert.Contains("(-1, -1) Grassland L1 owned", claimed);
-            Assert.InRange(Food(), 699, 701);
+            Assert.InRange(HostGame.Food(), 699, 701);
             Assert.Contains("(0, -2) Grassland unlockable | ClaimButton", claimed);
         }
 
@@ -71,7 +71,7 @@ namespace Game.Tests
             Assert.Contains("(-2, -1) Forest L1 owned selected |", picked);
 
             Assert.DoesNotContain("constructing", HostGame.Run("press BuildConfirm", "wait 1", "show"));
-            Give(100);
+            HostGame.Give(100);
             var woodcutter = HostGame.Run("wait 0.1", "press BuildConfirm", "wait 3", "show");
             Assert.Contains("(-2, -1) Forest_Woodcutter L1 owned", woodcutter);
             Assert.Contains("UpgradeView/Element/Headline: Woodcutter", woodcutter);
@@ -81,7 +81,7 @@ namespace Game.Tests
         public void UpgradingBuysOneTenOrTheMostAffordableLevelsAndShowsTheLevel10Boost()
         {
             StartPastTheTutorial("-1 0");
-            Give(100000);
+            HostGame.Give(100000);
             HostGame.Run("wait 0.1", "press Foodgatherer", "wait 3");
 
             Assert.Contains("(-1, 0) Grassland_Foodgatherer L2 owned constructing", HostGame.Run("press BTN_UPGRADE", "wait 0.1", "show"));
@@ -105,25 +105,25 @@ namespace Game.Tests
         public void CancellingAClaimStopsItWithoutARefund()
         {
             StartPastTheTutorial("-1 0");
-            Give(1000);
+            HostGame.Give(1000);
             var building = HostGame.Run("wait 0.1", "tap -2 0", "press BTN_CLAIMLAND", "wait 0.5", "show");
             Assert.Contains("(-2, 0) Grassland unlockable constructing selected", building);
             Assert.Contains("UI/HUD/Menu/CancelConstruction\n", building);
 
             HostGame.Run("press CancelConstruction");
-            double food = Food();
+            double food = HostGame.Food();
             Assert.InRange(food, 701, 999);
             var cancelled = HostGame.Run("wait 2.5", "show");
             Assert.Contains("(-2, 0) Grassland unlockable selected", cancelled);
             Assert.DoesNotContain("CancelConstruction", cancelled);
-            Assert.Equal(food, Food());
+            Assert.Equal(food, HostGame.Food());
         }
 
         [Fact]
         public void DemolishingTurnsABuildingIntoASettlementAndGivesLandBackButNotAShrine()
         {
             StartPastTheTutorial("-1 1");
-            Give(5000);
+            HostGame.Give(5000);
             HostGame.Run("wait 0.1", "press Foodgatherer", "tap -2 2", "press BTN_CLAIMLAND", "tap -1 0", "press BTN_CLAIMLAND",
                 "wait 2.5", "press BTN_CLAIMEFFECT_POPUP_OK");
             var shrine = HostGame.Run("tap -2 2", "wait 0.1", "show");
@@ -144,26 +144,8 @@ namespace Game.Tests
         /// </summary>
         static void StartPastTheTutorial(string _tile)
         {
-            HostGame.Start();
-            HostGame.Run("wait 3");
-            Contexts contexts = Contexts.sharedInstance;
-            contexts.gameMetaState.questCompletedState.MarkQuestComplete("BUILD_FOODSTORE");
-            contexts.appState.isGameIsSettingUp = true;
-            contexts.appState.isGameIsSettingUp = false;
+            HostGame.StartPastTheTutorial();
             HostGame.Run("wait 0.1", "tap " + _tile, "press BTN_CLAIMLAND", "wait 0.5");
-        }
-
-        static void Give(double _food)
-        {
-            GameEntity village = Contexts.sharedInstance.game.GetGridEntity(GridPoint2.Zero);
-            var table = village.resourceTable.Amount;
-            table[(int)ResourceType.Food] += _food;
-            village.ReplaceResourceTable(table);
-        }
-
-        static double Food()
-        {
-            return Contexts.sharedInstance.game.GetGridEntity(GridPoint2.Zero).resourceTable.Amount[(int)ResourceType.Food];
         }
     }
 }

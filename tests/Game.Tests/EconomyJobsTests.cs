@@ -21,7 +21,7 @@ namespace Game.Tests
         public void AFoodgathererFillsItsCellUntilStorageFullThenPausesAndACollectTapRestartsIt()
         {
             StartWithFirstTile();
-            Give(10);
+            HostGame.Give(10);
             // the claimed tile is still selected, with the build list open on it
             HostGame.Run("wait 0.1", "press Foodgatherer");
 
@@ -35,7 +35,7 @@ namespace Game.Tests
             Assert.Contains("CellState '4'", HostGame.Run("wait 5", "show"));
 
             Assert.Contains("CellState '0'", HostGame.Run("press BTN_COLLECT", "wait 0.1", "show"));
-            Assert.Equal(4 + 1, Food(), 3);
+            Assert.Equal(4 + 1, HostGame.Food(), 3);
             Assert.True(gatherer.isWaiting);
         }
 
@@ -48,14 +48,14 @@ namespace Game.Tests
             HostGame.Run("press BTN_TAPRESOURCE", "press BTN_TAPRESOURCE", "press BTN_TAPRESOURCE", "wait 0.1");
 
             Assert.Contains("Resources/Food/Text: 3 / +0.1/s", HostGame.Run("show"));
-            Assert.Equal(3, Food(), 3);
+            Assert.Equal(3, HostGame.Food(), 3);
         }
 
         [Fact]
         public void AFoodStoresCartFetchesFoodOverOwnedLandAndTheHudTotalRises()
         {
             StartWithFirstTile();
-            Give(1000);
+            HostGame.Give(1000);
             var state = Contexts.sharedInstance.gameMetaState.contentLockState;
             state.LockState[BuildingType.FoodStore] = ContentLock.Unlocked;
             Contexts.sharedInstance.gameMetaState.ReplaceContentLockState(state.LockState, state.TerrainState);
@@ -63,7 +63,7 @@ namespace Game.Tests
             HostGame.Run("tap -1 0", "press Foodgatherer", "tap -1 1", "press FoodStore", "wait 3");
             Assert.Contains("(-1, 1) Grassland_FoodStore L1 owned", HostGame.Run("show"));
             // an empty Village: the HUD total is then what the FoodStore holds
-            Give(-Cell(GridPoint2.Zero).resourceTable.Amount[(int)ResourceType.Food]);
+            HostGame.Give(-Cell(GridPoint2.Zero).resourceTable.Amount[(int)ResourceType.Food]);
             double before = HudFood();
 
             GameObject cart = GameObject.Find("ResourceCollectorPrefab(Clone)");
@@ -90,12 +90,12 @@ namespace Game.Tests
             Assert.Contains("Resources/Wood/Text: 0 / +0/s", start);
             Assert.Contains("NextSettlement/text: in 300", start);
 
-            Give(250);
+            HostGame.Give(250);
             var some = HostGame.Run("wait 0.1", "show");
             Assert.Contains("Resources/Food/Text: 250 / +0.1/s", some);
             Assert.Contains("NextSettlement/text: in 50", some);
 
-            Give(1000);
+            HostGame.Give(1000);
             var enough = HostGame.Run("wait 0.1", "show");
             Assert.Contains("Resources/Food/Text: 1.25K / +0.1/s", enough);
             Assert.Contains("NextSettlement/text: NOW!", enough);
@@ -105,7 +105,7 @@ namespace Game.Tests
         public void ClaimingAShrineShowsWhatItUnlocksAndTheBuildingBecomesBuildable()
         {
             StartWithFirstTile();
-            Give(1000);
+            HostGame.Give(1000);
             HostGame.Run("tap -1 1", "press BTN_CLAIMLAND", "wait 4");
             Assert.Contains("unlocksText: Shrine Of Knowledge / Unlocks FoodStore", HostGame.Run("tap -2 2", "show"));
             Assert.Equal(ContentLock.Hinted, Contexts.sharedInstance.gameMetaState.contentLockState.LockState[BuildingType.FoodStore]);
@@ -123,29 +123,23 @@ namespace Game.Tests
         [Fact]
         public void AFinishedGuideQuestIsCollectedFromTheOverviewOnceIntoTheVillage()
         {
-            HostGame.Start();
-            HostGame.Run("wait 3");
-            // A save that is past the tutorial: the quests are built anew without it.
-            Contexts contexts = Contexts.sharedInstance;
-            contexts.gameMetaState.questCompletedState.MarkQuestComplete("BUILD_FOODSTORE");
-            contexts.appState.isGameIsSettingUp = true;
-            contexts.appState.isGameIsSettingUp = false;
+            HostGame.StartPastTheTutorial();
             var hud = HostGame.Run("wait 0.1", "show");
             Assert.Contains("GuideQuests/Container/Entry0/shortDesc: Have 2 lvl 25 food gatherers", hud);
             Assert.Contains("GuideQuests/Container/Entry1/shortDesc: Claim the forest shrine", hud);
 
-            contexts.gameEvents.CreateEntity().AddBuildEvent(BuildingType.Settlement, new GridPoint2(-1, 4), 1);
+            Contexts.sharedInstance.gameEvents.CreateEntity().AddBuildEvent(BuildingType.Settlement, new GridPoint2(-1, 4), 1);
             var overview = HostGame.Run("wait 0.1", "press BTN_CLAIMEFFECT_POPUP_OK", "press GuideQuests", "show");
             string entry = Regex.Match(overview, @"(\S+)/description: Claim the forest shrine").Groups[1].Value;
             Assert.Contains(entry + "/rewardText: 1K [food]", overview);
             Assert.DoesNotContain(entry + "/collectButton (off)", overview);
 
             var collected = HostGame.Run("press " + entry + "/collectButton", "wait 0.1", "show");
-            Assert.Equal(1000, Food(), 3);
+            Assert.Equal(1000, HostGame.Food(), 3);
             Assert.Contains("Resources/Food/Text: 1K", collected);
             Assert.Contains("GuideQuests/Container/Entry1/shortDesc: Build a woodcutter", collected);
             Assert.Contains("not interactable", HostGame.Run("press " + entry + "/collectButton"));
-            Assert.Equal(1000, Food(), 3);
+            Assert.Equal(1000, HostGame.Food(), 3);
         }
 
         [Fact]
@@ -171,22 +165,6 @@ namespace Game.Tests
         static GameEntity Cell(GridPoint2 _point)
         {
             return Contexts.sharedInstance.game.GetGridEntity(_point);
-        }
-
-        /// <summary>
-        /// Adds food to the Village, the storage the game starts with.
-        /// </summary>
-        static void Give(double _food)
-        {
-            GameEntity village = Cell(GridPoint2.Zero);
-            var table = village.resourceTable.Amount;
-            table[(int)ResourceType.Food] += _food;
-            village.ReplaceResourceTable(table);
-        }
-
-        static double Food()
-        {
-            return Cell(GridPoint2.Zero).resourceTable.Amount[(int)ResourceType.Food];
         }
 
         static double HudFood()

@@ -1,5 +1,8 @@
 using System.IO;
 using System.Linq;
+using Code.Features;
+using Code.Tools;
+using Gamelogic.Grids2;
 
 namespace Game.Tests
 {
@@ -42,6 +45,36 @@ namespace Game.Tests
         {
             return Run("wait 3", "press BTN_TUTORIALMESSAGE_OK", "wait 1", "tap -1 0", "wait 1", "press BTN_CLAIMLAND",
                 "wait 3");
+        }
+
+        /// <summary>
+        /// A fresh game as a save past the tutorial loads it: the tutorial counts as done and the
+        /// quests are built anew without it.
+        /// </summary>
+        public static void StartPastTheTutorial()
+        {
+            Start();
+            Run("wait 3");
+            Contexts contexts = Contexts.sharedInstance;
+            contexts.gameMetaState.questCompletedState.MarkQuestComplete("BUILD_FOODSTORE");
+            contexts.appState.isGameIsSettingUp = true;
+            contexts.appState.isGameIsSettingUp = false;
+        }
+
+        /// <summary>
+        /// Adds food to the Village, the storage the game starts with.
+        /// </summary>
+        public static void Give(double _food)
+        {
+            GameEntity village = Contexts.sharedInstance.game.GetGridEntity(GridPoint2.Zero);
+            var table = village.resourceTable.Amount;
+            table[(int)ResourceType.Food] += _food;
+            village.ReplaceResourceTable(table);
+        }
+
+        public static double Food()
+        {
+            return Contexts.sharedInstance.game.GetGridEntity(GridPoint2.Zero).resourceTable.Amount[(int)ResourceType.Food];
         }
     }
 }
