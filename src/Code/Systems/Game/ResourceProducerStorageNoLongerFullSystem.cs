@@ -1,36 +1,16 @@
-using System.Collections.Generic;
 using Entitas;
 
 namespace Code.Systems.Game
 {
     /// <summary>
     /// Restarts a paused producer once its storage is no longer full (StorageFull cleared from
-    /// CellState) or its missing inputs have arrived (ResourceConsumptionStalled removed).
+    /// CellState) or its missing inputs have arrived (ResourceConsumptionStalled removed), the
+    /// same way a new producer starts.
     /// </summary>
-    public class ResourceProducerStorageNoLongerFullSystem : ReactiveSystem<GameEntity>
+    public class ResourceProducerStorageNoLongerFullSystem : ResourceProducerAddedSystem
     {
-        private readonly Contexts contexts;
-
-        public ResourceProducerStorageNoLongerFullSystem(Contexts _contexts) : base(_contexts.game)
+        public ResourceProducerStorageNoLongerFullSystem(Contexts _contexts) : base(_contexts)
         {
-            contexts = _contexts;
-        }
-
-        protected override bool Filter(GameEntity _entity)
-        {
-            return _entity.hasResourceProducer && !_entity.isWaiting;
-        }
-
-        protected override void Execute(List<GameEntity> _entities)
-        {
-            var now = ResourceProducerTools.Now(contexts);
-            foreach (var e in _entities)
-            {
-                if (ResourceProducerTools.CanProduce(e))
-                {
-                    ResourceProducerTools.StartCycle(e, now, 0);
-                }
-            }
         }
 
         /// <summary>
