@@ -61,6 +61,20 @@ namespace Game.Tests
             Assert.Contains("Tap this land tile", HostGame.Run("press BTN_TUTORIALMESSAGE_OK", "wait 1", "show"));
         }
 
+        [Fact]
+        public void ActiveGuideQuestsAreShownAgainAfterARestart()
+        {
+            HostGame.StartPastTheTutorial();
+            HostGame.Run("wait 0.1", "tap -1 0", "press BTN_CLAIMLAND", "wait 4");
+            Assert.Contains("GuideQuests/Container/Entry1/shortDesc", HostGame.Run("show"));
+
+            HostGame.Start(false);
+            var hud = HostGame.Run("wait 3", "show");
+
+            Assert.Contains("shortDesc: Claim the forest shrine", hud);
+            Assert.Contains("shortDesc: Have 2 lvl 25 food gatherers", hud);
+        }
+
         /// <summary>
         /// What a click on a tutorial-tagged button does (TutorialUiTarget).
         /// </summary>

@@ -73,7 +73,8 @@ namespace Code.Features.Quests
             if (changed || listeningSteps.count != savedCount)
             {
                 contexts.gameMetaState.ReplaceQuestActiveStepState(
-                    listeningSteps.GetEntities().Select(_step => SavedId(_step.stepId.Value)).Distinct().ToList());
+                    listeningSteps.GetEntities().Where(_step => !IsGuideQuestStep(_step))
+                        .Select(_step => SavedId(_step.stepId.Value)).Distinct().ToList());
                 savedCount = listeningSteps.count;
             }
         }
@@ -100,6 +101,16 @@ namespace Code.Features.Quests
             var noCondition = _step.stepId.Value + ".NOCOND";
             return contexts.quest.GetEntitiesWithStepIdRef(_step.stepId.Value)
                 .All(_entity => !_entity.hasConditionId || _entity.conditionId.Value == noCondition);
+        }
+
+        /// <summary>
+        /// A guide quest's state is not saved, so it is not restored at a step either: it starts
+        /// over at its first step, and its conditions take it back to where it was.
+        /// </summary>
+        private bool IsGuideQuestStep(QuestEntity _step)
+        {
+            var quest = contexts.quest.GetEntityWithQuestId(_step.questIdRef.Value);
+            return quest != null && quest.isGuideQuest;
         }
 
         private string SavedId(string _stepId)
