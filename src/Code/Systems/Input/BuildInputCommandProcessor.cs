@@ -51,7 +51,7 @@ namespace Code.Systems.Input
 
                     if (cell.hasBuilding &&
                         cell.building.Data != building &&
-                        cell.building.Data != BuildingType.None &&
+                        cell.building.Data != BuildingType.NotSet &&
                         !e.buildInputCommand.ForceReplace
                     ) continue; // Abort as there's a different building there already
 
