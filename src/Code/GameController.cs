@@ -64,7 +64,8 @@ namespace Code
             {
                 suspendedAt = DateTimeOffset.Now;
             }
-            else
+            // Unity also sends false once at start, before any pause: no time passed then.
+            else if (suspendedAt != default(DateTimeOffset))
             {
                 CreateTimeLeap((DateTimeOffset.Now - suspendedAt).TotalSeconds);
             }

@@ -135,6 +135,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AResumeWithoutAPauseLeapsNoTime()
+        {
+            // Unity sends OnApplicationPause(false) once at start, before any pause.
+            HostGame.Start();
+            HostGame.Run("wait 1");
+            Built(BuildingType.Foodgatherer, 1, 0);
+            Built(BuildingType.FoodStore, -1, 0);
+            string resumed = HostGame.Run("wait 3", "resume", "wait 2", "show");
+
+            Assert.DoesNotContain("FastForwardResultView/timeText", resumed);
+        }
+
+        [Fact]
         public void PanAndPinchMoveTheCameraWithinItsLimits()
         {
             HostGame.Start();
