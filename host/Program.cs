@@ -46,7 +46,7 @@ namespace Host
 
         public static void Main()
         {
-            Boot();
+            Console.Write(Boot());
             string line;
             while (!quit && (line = Console.ReadLine()) != null)
             {
@@ -64,18 +64,29 @@ namespace Host
         }
 
         /// <summary>
-        /// Starts (or restarts) the app at scene 0 and runs frames until scene 1's systems run.
+        /// Starts (or restarts) the app at scene 0 and runs frames until scene 1's systems run and
+        /// its loading screen is gone; returns a line for each frame that ended with it shown.
         /// </summary>
-        public static void Boot()
+        public static string Boot()
         {
             Scenes.Register();
             quit = false;
+            output = new StringBuilder();
             SceneManager.LoadScene(0);
-            for (int i = 0; i < 20 && !Object.FindObjectOfType<GameController>(); i++)
+            for (int i = 0; i < 40; i++)
             {
                 Engine.Step(STEP);
+                bool loading = Object.FindObjectOfType<LoadingScreenView>() != null;
+                if (loading)
+                {
+                    Print("frame " + (i + 1) + ": loading screen shown");
+                }
+                else if (Object.FindObjectOfType<GameController>())
+                {
+                    break;
+                }
             }
-            Engine.Step(STEP);
+            return output.ToString();
         }
 
         /// <summary>

@@ -82,6 +82,9 @@ namespace Host
             "UI/HUD/DevMenu Button",
             "UI/HUD/Ticker TextMeshProUGUI TmProScroller",
             "UI/HUD/ObjName RenderObjName",
+            // the panel over the selected cell; its build options are added in BuildScene1
+            "UI/CellContextAction CellContextActionView",
+            "UI/CellContextAction/buildButton Button",
             "UI/Views/GlobalBuildListView! GlobalBuildListView",
             "UI/Views/GlobalBuildListView/toggleGroup ToggleGroup",
             "UI/Views/GlobalBuildListView/ListContainer/Element GlobalBuildListElement",
@@ -204,7 +207,10 @@ namespace Host
             IEnumerable<string> resources = Enum.GetValues(typeof(ResourceType)).Cast<ResourceType>()
                 .Where(_type => _type != ResourceType.Count && ResourceTools.VIRTUAL_RESOURCES[(int)_type])
                 .Select(_type => "UI/HUD/Resources/" + _type + " ResourceView Type=" + _type);
-            Builder b = new Builder(SCENE1.Concat(resources));
+            // one button per build option of the selected cell, at most one per building type
+            IEnumerable<string> options = Enumerable.Range(0, (int)BuildingType.Count)
+                .Select(_i => "UI/CellContextAction/Options/Option" + _i + " Button AdaptiveBuildCommandButton Index=" + _i);
+            Builder b = new Builder(SCENE1.Concat(resources).Concat(options));
             b.Get<Toggle>("UI/Views/GlobalBuildListView/ListContainer/Element/toggle").group =
                 b.Get<ToggleGroup>("UI/Views/GlobalBuildListView/toggleGroup");
             b.FillAll();
@@ -223,6 +229,7 @@ namespace Host
                     Ui.ShowGlobalBuildListView();
                 }
             });
+            b.OnClick("UI/CellContextAction/buildButton", () => Ui.Show(b.Get<ContextBuildListView>("UI/Views/ContextBuildListView")));
             b.OnClick("UI/HUD/Menu/Upgrade", () => Ui.ShowUpgradeView(0f));
             b.OnClick("UI/HUD/Menu/Destroy", () => Ui.Show(b.Get<DestroyBuildingView>("UI/Views/DestroyBuildingView")));
             b.OnClick("UI/HUD/Menu/BuildConfirm", () =>

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using Code.Features;
 using Code.Features.LoadSave;
 using Code.UI;
@@ -24,7 +25,11 @@ namespace Code
             BalanceTools.Deserialize(Resources.Load<TextAsset>(Res.Names.BalanceData.ToString()).text);
         }
 
-        private void Start()
+        /// <summary>
+        /// The systems are set up before the other behaviours of the scene start, and the loading
+        /// state is kept over one frame, so the loading screen shows on the scene's first frame.
+        /// </summary>
+        private IEnumerator Start()
         {
             contexts.appState.isLoading = true;
             contexts.gameEvents.GetGroup(GameEventsMatcher.GameLoadedEvent).OnEntityAdded +=
@@ -34,6 +39,7 @@ namespace Code
 
             systems = SystemSetup.CreateSystems(contexts, false, true);
             Run(systems.Initialize);
+            yield return null;
             contexts.appState.isLoading = false;
         }
 

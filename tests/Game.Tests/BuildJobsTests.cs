@@ -139,6 +139,35 @@ namespace Game.Tests
             Assert.Contains("(-1, 0) Grassland unlockable", HostGame.Run("press okLand", "wait 0.5", "show"));
         }
 
+        [Fact]
+        public void TheCellPanelListsTheTilesBuildOptionsAndBuildsThePickedOneThere()
+        {
+            StartPastTheTutorial("-1 0");
+            HostGame.Give(120);
+            var list = HostGame.Run("wait 0.1", "press CellContextAction/buildButton", "wait 0.1", "show");
+            string foodgatherer = Regex.Match(list, @"(\S+)/Headline: Foodgatherer").Groups[1].Value;
+            string hunter = Regex.Match(list, @"(\S+)/Headline: Hunter").Groups[1].Value;
+            Assert.StartsWith("UI/Views/ContextBuildListView/", foodgatherer);
+            Assert.Contains("ContextBuildListView/Headline: Grassland Construction", list);
+            Assert.Contains(foodgatherer + "/Button\n", list);
+            Assert.Contains(hunter + "/Button (off)", list);
+            string option = Regex.Match(list, @"(\S+)/actionText: Build Hunter").Groups[1].Value;
+            Assert.Contains(option + " (off)", list);
+
+            var built = HostGame.Run("press " + foodgatherer + "/Button", "wait 3", "show");
+            Assert.Contains("(-1, 0) Grassland_Foodgatherer L1 owned", built);
+            Assert.DoesNotContain("ContextBuildListView/Headline", built);
+            // a tile with an upgrade offers no build button
+            Assert.DoesNotContain("CellContextAction/buildButton", built);
+
+            Contexts.sharedInstance.gameEvents.CreateEntity().AddBuildEvent(BuildingType.Settlement, new GridPoint2(-2, 0), 1);
+            var options = HostGame.Run("wait 0.1", "tap -2 0", "press CellContextAction/buildButton", "wait 0.1", "show");
+            option = Regex.Match(options, @"(\S+)/actionText: Build Foodgatherer").Groups[1].Value;
+            Assert.StartsWith("UI/CellContextAction/Options/", option);
+            var second = HostGame.Run("press " + option, "wait 3", "show");
+            Assert.Contains("(-2, 0) Grassland_Foodgatherer L1 owned", second);
+        }
+
         /// <summary>
         /// A game whose save is past the tutorial, with _tile (the free first claim) claimed.
         /// </summary>

@@ -13,9 +13,9 @@ namespace Game.Tests
     public static class HostGame
     {
         /// <summary>
-        /// Starts the game at scene 0; a fresh start has no save.
+        /// Starts the game at scene 0; a fresh start has no save. Returns what the boot printed.
         /// </summary>
-        public static void Start(bool _fresh = true)
+        public static string Start(bool _fresh = true)
         {
             if (_fresh && File.Exists("PlayerPrefs.json"))
             {
@@ -27,7 +27,7 @@ namespace Game.Tests
                 UnityEngine.PlayerPrefs.DeleteAll();
             }
 
-            Host.Program.Boot();
+            return Host.Program.Boot();
         }
 
         /// <summary>

@@ -8,6 +8,16 @@ namespace Game.Tests
     public class JobsTests
     {
         [Fact]
+        public void TheLoadingScreenShowsOnTheGameScenesFirstFrameAndGoesOnceTheGameIsSetUp()
+        {
+            string boot = HostGame.Start();
+
+            // frame 2 loads the game scene, frame 3 starts it and sets the game up
+            Assert.EndsWith("frame 3: loading screen shown\n", boot);
+            Assert.Contains("tiles:", HostGame.Run("show"));
+        }
+
+        [Fact]
         public void LoadingShowsTheWelcomeAndTheTutorialLeadsToTheFirstClaim()
         {
             HostGame.Start();

@@ -65,6 +65,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AResultClosedRightAfterTheDoubleStaysClosed()
+        {
+            HostGame.Start();
+            HostGame.Run("wait 1");
+            Built(BuildingType.Foodgatherer, 1, 0);
+            Built(BuildingType.FoodStore, -1, 0);
+            HostGame.Run("wait 3");
+            MoveSaveBack(TimeSpan.FromHours(1));
+
+            HostGame.Start(false);
+            string closed = HostGame.Run("wait 2", "press FastForwardResultView/doubleButton", "wait 0.2", "press FastForwardResultView/okButton",
+                "wait 2", "show");
+
+            Assert.DoesNotContain("FastForwardResultView/timeText", closed);
+        }
+
+        [Fact]
         public void ResetNeedsTwoPressesAndTradesTheLandForPrestige()
         {
             HostGame.Start();

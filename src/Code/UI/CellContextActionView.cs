@@ -89,6 +89,7 @@ namespace Code.UI
             var showBuildButton = !upgradableAvailable && !selectedCellEntity.hasLockState
                                                        && execState.IsExecutable.Any(_ =>
                                                            (_.Value & IsBuildCommandExecutable.State.Executable) != 0);
+            buildButton.gameObject.SetActive(showBuildButton);
         }
 
         private void UpdatePosition()

@@ -8,9 +8,10 @@ namespace Code.UI
 {
     /// <summary>
     /// Opens the scene's panels, one at a time: showing a panel hides the one shown before.
-    /// Panels are found in the scene by type, inactive ones included. A delayed show still opens
-    /// its panel unless it is hidden by type or by HideCurrent first. The back button is passed
-    /// to the current panel, which may keep itself open.
+    /// Panels are found in the scene by type, inactive ones included. A delayed show opens its
+    /// panel unless it is hidden by type or by HideCurrent first; a show of a panel that is already
+    /// open, or that opens before the delay ends, is done at once, so a panel closed after it stays
+    /// closed. The back button is passed to the current panel, which may keep itself open.
     /// </summary>
     public class UiController : Singleton<UiController>
     {
@@ -124,6 +125,11 @@ namespace Code.UI
                 CurrentView.Hide();
             }
 
+            if (pendingView == _view)
+            {
+                CancelPendingShow();
+            }
+
             current = _view;
             if (!_view.IsShown)
             {
@@ -141,7 +147,7 @@ namespace Code.UI
 
         private void ShowAfter(UiViewMonoBehaviour _view, float _delay)
         {
-            if (_delay <= 0 || _view == null)
+            if (_delay <= 0 || _view == null || _view.IsShown)
             {
                 Show(_view);
                 return;
