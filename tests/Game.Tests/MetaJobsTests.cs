@@ -42,14 +42,7 @@ namespace Game.Tests
         [Fact]
         public void TimeAwayIsFastForwardedAndARewardedVideoDoublesIt()
         {
-            HostGame.Start();
-            HostGame.Run("wait 1");
-            Built(BuildingType.Foodgatherer, 1, 0);
-            Built(BuildingType.FoodStore, -1, 0);
-            HostGame.Run("wait 3");
-            MoveSaveBack(TimeSpan.FromHours(1));
-
-            HostGame.Start(false);
+            RestartAnHourLater();
             string away = HostGame.Run("wait 2", "show");
             double gained = Contexts.sharedInstance.gameEvents.fastforwardResultEvent.ResourcesGained[0];
             string doubled = HostGame.Run("press FastForwardResultView/doubleButton", "wait 2", "show");
@@ -67,14 +60,8 @@ namespace Game.Tests
         [Fact]
         public void AResultClosedRightAfterTheDoubleStaysClosed()
         {
-            HostGame.Start();
-            HostGame.Run("wait 1");
-            Built(BuildingType.Foodgatherer, 1, 0);
-            Built(BuildingType.FoodStore, -1, 0);
-            HostGame.Run("wait 3");
-            MoveSaveBack(TimeSpan.FromHours(1));
-
-            HostGame.Start(false);
+            RestartAnHourLater();
+            // the reward shows the result again after 1.2 s; OK comes before that
             string closed = HostGame.Run("wait 2", "press FastForwardResultView/doubleButton", "wait 0.2", "press FastForwardResultView/okButton",
                 "wait 2", "show");
 
@@ -185,6 +172,20 @@ namespace Game.Tests
         static void Built(BuildingType _type, int _x, int _y)
         {
             Contexts.sharedInstance.gameEvents.CreateEntity().AddBuildEvent(_type, new GridPoint2(_x, _y), 1);
+        }
+
+        /// <summary>
+        /// A food gatherer and a food store, saved, and the game started again an hour later.
+        /// </summary>
+        static void RestartAnHourLater()
+        {
+            HostGame.Start();
+            HostGame.Run("wait 1");
+            Built(BuildingType.Foodgatherer, 1, 0);
+            Built(BuildingType.FoodStore, -1, 0);
+            HostGame.Run("wait 3");
+            MoveSaveBack(TimeSpan.FromHours(1));
+            HostGame.Start(false);
         }
 
         /// <summary>
