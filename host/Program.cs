@@ -7,6 +7,7 @@ using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 using Code;
+using Code.Features;
 using Code.Lib;
 using Code.Tools;
 using Gamelogic.Grids2;
@@ -30,6 +31,8 @@ namespace Host
     ///   zoom FACTOR    pinches (FACTOR above 1 spreads the fingers: zooms in)
     ///   back           the back key
     ///   pause, resume  the app goes to the background and comes back
+    ///   mapedit [TERRAIN] the Unity editor tool's part for the map editor: paint TERRAIN on tapped
+    ///                  tiles; with no name, back to normal play
     ///   show           texts, buttons, camera, the tiles on screen and the carts
     ///   quit           quits (so does the end of input)
     /// Lines starting with '#' are skipped. Each input (press, tap, pan, zoom, back) is followed by one
@@ -130,6 +133,9 @@ namespace Host
                         break;
                     case "resume":
                         Engine.Pause(false);
+                        break;
+                    case "mapedit":
+                        MapEdit(args.Length > 1 ? args[1] : null);
                         break;
                     case "show":
                         Show();
@@ -255,6 +261,33 @@ namespace Host
             Vector3 p = camera.WorldToScreenPoint(_world);
             bool on = p.z > 0f && p.x >= 0f && p.x <= camera.pixelWidth && p.y >= 0f && p.y <= camera.pixelHeight;
             return on ? new Vector2(p.x, p.y) : new Vector2(float.NaN, float.NaN);
+        }
+
+        /// <summary>
+        /// Does the Unity editor tool's part for MapEditGridInputProcessor: edits the map the game is
+        /// built from, sets the brush and switches to MapEdit mode; no name switches back to Normal.
+        /// </summary>
+        static void MapEdit(string _terrain)
+        {
+            Contexts contexts = Contexts.sharedInstance;
+            if (_terrain == null)
+            {
+                contexts.viewModel.ReplaceGameUiMode(GameUiMode.Mode.Normal);
+                Print("map edit off");
+                return;
+            }
+            if (!Enum.TryParse(_terrain, out TerrainType terrain) || terrain.ToString() != _terrain || terrain == TerrainType.Count)
+            {
+                Print("unknown terrain: " + _terrain);
+                return;
+            }
+            if (!contexts.mapEditor.hasEditorMapData)
+            {
+                contexts.mapEditor.SetEditorMapData(Code.GameData.InitialMap);
+            }
+            contexts.mapEditor.ReplaceSelectedTerrainType(terrain);
+            contexts.viewModel.ReplaceGameUiMode(GameUiMode.Mode.MapEdit);
+            Print("map edit: painting " + terrain);
         }
 
         // ---- the scene as the player sees it ----

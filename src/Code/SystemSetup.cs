@@ -54,6 +54,7 @@ namespace Code
 
             inputFeature
                 .Add(new GridInputProcessor(context))
+                .Add(new MapEditGridInputProcessor(context))
                 .Add(new CollectInputCommandProcessor(context))
                 .Add(new BuildInputCommandProcessor(context))
                 .Add(new DestroyBuildingInputCommandProcessor(context))

@@ -168,6 +168,36 @@ namespace Game.Tests
             Assert.Contains("(-2, 0) Grassland_Foodgatherer L1 owned", second);
         }
 
+        [Fact]
+        public void TheMapEditorPaintsTappedTilesWithTheBrushIntoTheGameAndTheEditedMap()
+        {
+            HostGame.Start();
+            try
+            {
+                var shown = HostGame.Run("mapedit Water", "tap -1 0", "tap 1 0", "mapedit Forest", "tap 0 -1", "mapedit",
+                    "tap 1 -1", "show");
+                Assert.Contains("(-1, 0) Water", shown);
+                Assert.Contains("(1, 0) Water", shown);
+                Assert.Contains("(0, -1) Forest", shown);
+                // the tap after leaving the mode selects and doesn't paint
+                Assert.Contains("(1, -1) Grassland unlockable selected", shown);
+
+                var map = Contexts.sharedInstance.mapEditor.editorMapData.Value.Map;
+                Assert.Equal(TerrainType.Water, map[new GridPoint2(-1, 0)].Terrain);
+                Assert.Equal(TerrainType.Water, map[new GridPoint2(1, 0)].Terrain);
+                Assert.Equal(TerrainType.Forest, map[new GridPoint2(0, -1)].Terrain);
+                Assert.Equal(TerrainType.Grassland, map[new GridPoint2(1, -1)].Terrain);
+
+                Assert.Contains("unknown terrain: Lava", HostGame.Run("mapedit Lava"));
+                Assert.Contains("(1, -1) Grassland unlockable selected", HostGame.Run("tap 1 -1", "show"));
+            }
+            finally
+            {
+                // the edited map is the one every later new game of this process is built from
+                HostGame.Run("mapedit Grassland", "tap -1 0", "tap 1 0", "tap 0 -1", "mapedit");
+            }
+        }
+
         /// <summary>
         /// A game whose save is past the tutorial, with _tile (the free first claim) claimed.
         /// </summary>
