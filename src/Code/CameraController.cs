@@ -135,7 +135,7 @@ namespace Code
         public void Orbit360(float time)
         {
             Pivot.transform.localEulerAngles = new Vector3(0, 0, 0f);
-            Pivot.transform.DOLocalRotate(new Vector3(0, 360, 0), time, RotateMode.Fast).SetRelative().SetEase(Ease.InOutQuad).OnComplete(() => Pivot.transform.localRotation = Quaternion.identity);
+            Pivot.transform.DOLocalRotate(new Vector3(0, 360, 0), time, RotateMode.FastBeyond360).SetRelative().SetEase(Ease.InOutQuad).OnComplete(() => Pivot.transform.localRotation = Quaternion.identity);
         }
     }
 }

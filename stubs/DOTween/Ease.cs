@@ -25,11 +25,13 @@ namespace DG.Tweening
     }
 
     /// <summary>
-    /// Fast: the rotation tween interpolates the euler angles (with SetRelative it turns by the given angles).
+    /// Fast: the rotation tween takes the shortest way, so with SetRelative a turn of 360 degrees is no turn;
+    /// FastBeyond360: it turns by the full angles.
     /// </summary>
     public enum RotateMode
     {
-        Fast
+        Fast,
+        FastBeyond360
     }
 
     /// <summary>
