@@ -74,11 +74,11 @@ namespace Code.Features
                 ViewModelEntity viewModelEntity = e.GetViewModel();
                 if (!e.hasTerrain || !e.hasBuilding || !e.hasResourceProducer || !e.hasPosition)
                 {
-                    if (viewModelEntity != null && viewModelEntity.hasCellStateViewLink && viewModelEntity.isVisible)
+                    if (viewModelEntity != null && viewModelEntity.hasCellStateViewLink)
                     {
                         viewModelEntity.RemoveCellStateViewLink();
-                        continue;
                     }
+                    continue;
                 }
 
                 if (e.hasTerrain)
