@@ -49,6 +49,7 @@ namespace Code.Features
         private static string s_missingResourceColorCache;
         public GlobalBuildInfo.Entry buildInfo;
         private BuildingType lastType;
+        private bool hasLastType;
         private List<double> oldCost;
         private List<double> currentShownCost;
         private bool oldCanPay;
@@ -207,8 +208,9 @@ namespace Code.Features
 
             // This is true when the same building type was shown last time. Only then can a cost
             // rise be animated, because oldCost belongs to that type.
-            bool wasShown = lastType == buildInfo.Type;
+            bool wasShown = hasLastType && lastType == buildInfo.Type;
             lastType = buildInfo.Type;
+            hasLastType = true;
 
             Headline.text = _entry.Type.ToString();
 
