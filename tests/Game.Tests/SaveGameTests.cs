@@ -97,6 +97,13 @@ namespace Game.Tests
             var old = new Sim(true);
             Assert.Equal(500, old.Amount(old.Village, ResourceType.Food));
             Assert.False(old.Contexts.gameMetaState.saveGameInfo.Dirty);
+
+            // Saves with an empty meta state section load all the same.
+            var withoutMeta = System.Text.Json.Nodes.JsonNode.Parse(unhashed).AsObject();
+            withoutMeta["GameMetaState"] = null;
+            PlayerPrefs.SetString("save", CompressionUtil.CompressToBase64(withoutMeta.ToJsonString()));
+            var older = new Sim(true);
+            Assert.Equal(500, older.Amount(older.Village, ResourceType.Food));
         }
     }
 }

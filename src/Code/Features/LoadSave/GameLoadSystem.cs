@@ -74,7 +74,10 @@ namespace Code.Features.LoadSave
                 Reload(save);
                 // A custom save replaces the dirty flag outright rather than inheriting it from
                 // the loaded info.
-                contexts.gameMetaState.saveGameInfo.Dirty = wasTampered;
+                if (contexts.gameMetaState.hasSaveGameInfo)
+                {
+                    contexts.gameMetaState.saveGameInfo.Dirty = wasTampered;
+                }
             }
             else
             {
@@ -83,7 +86,10 @@ namespace Code.Features.LoadSave
                 var save = data.Deserialize<SaveGame>();
                 Reload(save);
                 // A stored save keeps its earlier dirty mark even when its hash now matches.
-                contexts.gameMetaState.saveGameInfo.Dirty = contexts.gameMetaState.saveGameInfo.Dirty || wasTampered;
+                if (contexts.gameMetaState.hasSaveGameInfo)
+                {
+                    contexts.gameMetaState.saveGameInfo.Dirty = contexts.gameMetaState.saveGameInfo.Dirty || wasTampered;
+                }
             }
 
             //Simply override if newly saved state is in DM mode
