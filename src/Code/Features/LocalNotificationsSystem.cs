@@ -168,9 +168,8 @@ namespace Code.Features
         private static void LogNotifiy()
         {
             var pending = SA.Common.Pattern.Singleton<AndroidNotificationManager>.Instance.LoadPendingNotifications(true);
-            // Aggregate throws on an empty sequence, so logging with no pending notifications
-            // fails.
-            Debug.Log("Pending Notify: " + pending.Select(a => a.fireDate + a.message).Aggregate((a, b) => a + "," + b));
+            // With no pending notifications the list part of the log line is empty.
+            Debug.Log("Pending Notify: " + string.Join(",", pending.Select(a => a.fireDate + a.message).ToArray()));
         }
 
         private void ClearNotifications()
