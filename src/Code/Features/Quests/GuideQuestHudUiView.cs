@@ -130,6 +130,17 @@ namespace Code.Features.Quests
 
             entry.SetQuest(null);
 
+            // Give the freed slot to a quest that was waiting for one, unless the quest only
+            // changed state: it is still in the group and takes a slot again at once.
+            if (!_group.GetEntities().Contains(_entity))
+            {
+                foreach (var e in _group.GetEntities())
+                {
+                    if (GetEntryForQuest(e) == null)
+                        UpdateQuest(e);
+                }
+            }
+
             CheckCollectables();
         }
 
