@@ -366,7 +366,10 @@ namespace Code
                 {
                     propBlock.SetColor("_AddColor", Color.black + flashColor);
                 }
-                activeRenderer.SetPropertyBlock(propBlock);
+                if (activeRenderer)
+                {
+                    activeRenderer.SetPropertyBlock(propBlock);
+                }
                 flashProgress++;
                 yield return null;
             }
