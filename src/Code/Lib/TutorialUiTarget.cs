@@ -54,10 +54,11 @@ namespace Code.Lib
 
         public void SetUiTag(string _newTag)
         {
-            // Disabled targets are not in the registry, so renaming them is skipped to avoid
-            // registering an inactive rect.
+            // Disabled targets are not in the registry, so only the tag is stored to avoid
+            // registering an inactive rect; OnEnable registers it later.
             if (!enabled)
             {
+                UiTag = _newTag;
                 return;
             }
 
