@@ -7,7 +7,7 @@ namespace Code
 	{
 		public SpriteRenderer[] Lines;
 		private float currentPercent;
-		private static float[] originalScale;
+		private float[] originalScale;
 		private bool first = true;
 		private void Init()
 		{
