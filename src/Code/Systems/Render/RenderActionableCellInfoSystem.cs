@@ -83,7 +83,7 @@ namespace Code.Systems.Render {
 	    
 
 	    protected override Collector<ViewModelEntity> GetTrigger(IContext<ViewModelEntity> _context) {
-		    return _context.CreateCollector(ViewModelMatcher.ActionableCellInfo);
+		    return _context.CreateCollector(ViewModelMatcher.ActionableCellInfo.AddedOrRemoved());
 	    }
     }
 }
