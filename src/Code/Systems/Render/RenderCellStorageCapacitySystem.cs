@@ -36,7 +36,7 @@ namespace Code.Systems.Render
             {
                 var cellStateViewModel = playerOwnedTerrain.GetViewModel();
                 if (cellStateViewModel == null || !cellStateViewModel.hasCellStateViewLink)
-                    return;
+                    continue;
                 
                 var cellStateView = cellStateViewModel.cellStateViewLink.View;
 
