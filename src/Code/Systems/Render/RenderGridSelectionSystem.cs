@@ -58,7 +58,7 @@ namespace Code.Systems.Render {
 		
 
 		protected override Collector<InputEntity> GetTrigger(IContext<InputEntity> _context) {
-			return _context.CreateCollector(InputMatcher.SelectedGridCell);
+			return _context.CreateCollector(InputMatcher.SelectedGridCell.AddedOrRemoved());
 		}
 	}
 }
