@@ -1,4 +1,5 @@
 using Code.Tools;
+using Entitas;
 using UnityEngine;
 
 namespace Code.UI
@@ -8,21 +9,50 @@ namespace Code.UI
     /// </summary>
     public class BuildConfirmButtonView : MonoBehaviour
     {
+        IGroup<ViewModelEntity> locationInfoGroup;
+        IGroup<InputEntity> selectedCellGroup;
+
         public void Start()
         {
-            var locationInfoGroup = Contexts.sharedInstance.viewModel.GetGroup(ViewModelMatcher.PossibleBuildLocationInfo);
+            locationInfoGroup = Contexts.sharedInstance.viewModel.GetGroup(ViewModelMatcher.PossibleBuildLocationInfo);
             // Listens to every change in location info and selection, since either can change
             // visibility.
-            locationInfoGroup.OnEntityUpdated += (_group, _entity, _index, _component, _newComponent) => DoUpdate();
-            locationInfoGroup.OnEntityAdded += (_group, _entity, _index, _component) => DoUpdate();
-            locationInfoGroup.OnEntityRemoved += (_group, _entity, _index, _component) => DoUpdate();
+            locationInfoGroup.OnEntityUpdated += OnGroupUpdated;
+            locationInfoGroup.OnEntityAdded += OnGroupChanged;
+            locationInfoGroup.OnEntityRemoved += OnGroupChanged;
 
-            var selectedCellGroup = Contexts.sharedInstance.input.GetGroup(InputMatcher.SelectedGridCell);
-            selectedCellGroup.OnEntityUpdated += (_group, _entity, _index, _component, _newComponent) => DoUpdate();
-            selectedCellGroup.OnEntityAdded += (_group, _entity, _index, _component) => DoUpdate();
-            selectedCellGroup.OnEntityRemoved += (_group, _entity, _index, _component) => DoUpdate();
+            selectedCellGroup = Contexts.sharedInstance.input.GetGroup(InputMatcher.SelectedGridCell);
+            selectedCellGroup.OnEntityUpdated += OnGroupUpdated;
+            selectedCellGroup.OnEntityAdded += OnGroupChanged;
+            selectedCellGroup.OnEntityRemoved += OnGroupChanged;
 
             // Sets the initial state without waiting for an event.
+            DoUpdate();
+        }
+
+        void OnDestroy()
+        {
+            if (locationInfoGroup != null)
+            {
+                locationInfoGroup.OnEntityUpdated -= OnGroupUpdated;
+                locationInfoGroup.OnEntityAdded -= OnGroupChanged;
+                locationInfoGroup.OnEntityRemoved -= OnGroupChanged;
+            }
+            if (selectedCellGroup != null)
+            {
+                selectedCellGroup.OnEntityUpdated -= OnGroupUpdated;
+                selectedCellGroup.OnEntityAdded -= OnGroupChanged;
+                selectedCellGroup.OnEntityRemoved -= OnGroupChanged;
+            }
+        }
+
+        void OnGroupChanged<TEntity>(IGroup<TEntity> _group, TEntity _entity, int _index, IComponent _component) where TEntity : Entity
+        {
+            DoUpdate();
+        }
+
+        void OnGroupUpdated<TEntity>(IGroup<TEntity> _group, TEntity _entity, int _index, IComponent _previousComponent, IComponent _newComponent) where TEntity : Entity
+        {
             DoUpdate();
         }
 
