@@ -11,19 +11,27 @@ namespace Code.UI
         private IGroup<InputEntity> group;
         private Button button;
         private TextMeshProUGUI buttonText;
+        private GroupUpdated<InputEntity> onEntityUpdated;
 
         public void Start()
         {
             group = Contexts.sharedInstance.input.GetGroup(InputMatcher.IsBuildCommandExecutable);
-            group.OnEntityUpdated += (_group, _entity, _index, _previousComponent, _newComponent) =>
+            onEntityUpdated = (_group, _entity, _index, _previousComponent, _newComponent) =>
             {
                 GroupOnOnEntityUpdated();
             };
+            group.OnEntityUpdated += onEntityUpdated;
             button = gameObject.GetComponent<Button>();
             button.interactable = false;
             buttonText = button.GetComponentInChildren<TextMeshProUGUI>();
 
             GroupOnOnEntityUpdated();
+        }
+
+        private void OnDestroy()
+        {
+            if (group != null && onEntityUpdated != null)
+                group.OnEntityUpdated -= onEntityUpdated;
         }
 
         /// <summary>
