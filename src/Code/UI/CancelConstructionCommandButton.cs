@@ -16,32 +16,60 @@ namespace Code.UI
     public class CancelConstructionCommandButton : MonoBehaviour
     {
         private Button button;
+        private IGroup<InputEntity> group;
+        private IGroup<GameEntity> constructionGroup;
 
         public void Start()
         {
-            var group = Contexts.sharedInstance.input.GetGroup(InputMatcher.SelectedGridCell);
-            group.OnEntityAdded +=
-                (_group, _entity, _index, _component) => { UpdateButton(); };
-            group.OnEntityUpdated +=
-                (_group, _entity, _index, _previousComponent, _newComponent) => { UpdateButton(); };
-            group.OnEntityRemoved +=
-                (_group, _entity, _index, _component) => { RemoveButton(_entity); };
+            group = Contexts.sharedInstance.input.GetGroup(InputMatcher.SelectedGridCell);
+            group.OnEntityAdded += OnSelectionAdded;
+            group.OnEntityUpdated += OnSelectionUpdated;
+            group.OnEntityRemoved += OnSelectionRemoved;
 
             // A construction can start or finish without the selection changing, so the
             // construction group is watched as well.
-            var constructionGroup = Contexts.sharedInstance.game.GetGroup(GameMatcher.Construction);
-            constructionGroup.OnEntityAdded += (_group, _entity, _index, _component) =>
-            {
-                UpdateButton();
-            };
-            constructionGroup.OnEntityRemoved += (_group, _entity, _index, _component) =>
-            {
-                UpdateButton();
-            };
+            constructionGroup = Contexts.sharedInstance.game.GetGroup(GameMatcher.Construction);
+            constructionGroup.OnEntityAdded += OnConstructionChanged;
+            constructionGroup.OnEntityRemoved += OnConstructionChanged;
 
             button = GetComponent<Button>();
             button.onClick.AddListener(OnButtonClick);
             gameObject.SetActive(false);
+        }
+
+        private void OnDestroy()
+        {
+            if (group != null)
+            {
+                group.OnEntityAdded -= OnSelectionAdded;
+                group.OnEntityUpdated -= OnSelectionUpdated;
+                group.OnEntityRemoved -= OnSelectionRemoved;
+            }
+            if (constructionGroup != null)
+            {
+                constructionGroup.OnEntityAdded -= OnConstructionChanged;
+                constructionGroup.OnEntityRemoved -= OnConstructionChanged;
+            }
+        }
+
+        private void OnSelectionAdded(IGroup<InputEntity> _group, InputEntity _entity, int _index, IComponent _component)
+        {
+            UpdateButton();
+        }
+
+        private void OnSelectionUpdated(IGroup<InputEntity> _group, InputEntity _entity, int _index, IComponent _previousComponent, IComponent _newComponent)
+        {
+            UpdateButton();
+        }
+
+        private void OnSelectionRemoved(IGroup<InputEntity> _group, InputEntity _entity, int _index, IComponent _component)
+        {
+            RemoveButton(_entity);
+        }
+
+        private void OnConstructionChanged(IGroup<GameEntity> _group, GameEntity _entity, int _index, IComponent _component)
+        {
+            UpdateButton();
         }
 
         private void RemoveButton(Entity _entity)
