@@ -6,17 +6,37 @@ namespace Code.UI
     public class DestroyButton : UnityEngine.MonoBehaviour
     {
         private Button button;
+        private IGroup<InputEntity> group;
 
         public void Start()
         {
-            var group = Contexts.sharedInstance.input.GetGroup(InputMatcher.IsDestroyCommandExecutable);
-            group.OnEntityUpdated +=
-                (_group, _entity, _index, _previousComponent, _newComponent) => { DoUpdate(); };
-            group.OnEntityAdded +=
-                (_group, _entity, _index, _component) => { DoUpdate(); };
-            group.OnEntityRemoved +=
-                (_group, _entity, _index, _component) => { DoUpdate(); };
+            group = Contexts.sharedInstance.input.GetGroup(InputMatcher.IsDestroyCommandExecutable);
+            group.OnEntityUpdated += OnGroupUpdated;
+            group.OnEntityAdded += OnGroupChanged;
+            group.OnEntityRemoved += OnGroupChanged;
             button = GetComponent<Button>();
+            DoUpdate();
+        }
+
+        private void OnDestroy()
+        {
+            if (group != null)
+            {
+                group.OnEntityUpdated -= OnGroupUpdated;
+                group.OnEntityAdded -= OnGroupChanged;
+                group.OnEntityRemoved -= OnGroupChanged;
+            }
+        }
+
+        private void OnGroupUpdated(IGroup<InputEntity> _group, InputEntity _entity, int _index,
+            IComponent _previousComponent, IComponent _newComponent)
+        {
+            DoUpdate();
+        }
+
+        private void OnGroupChanged(IGroup<InputEntity> _group, InputEntity _entity, int _index,
+            IComponent _component)
+        {
             DoUpdate();
         }
 
