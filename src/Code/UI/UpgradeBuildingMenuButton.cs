@@ -10,18 +10,35 @@ namespace Code.UI
     {
         private IGroup<InputEntity> group;
         private Button button;
+        private GroupChanged<InputEntity> onAdded;
+        private GroupUpdated<InputEntity> onUpdated;
+        private GroupChanged<InputEntity> onRemoved;
 
         public void Start()
         {
             group = Contexts.sharedInstance.input.GetGroup(InputMatcher.IsBuildCommandExecutable);
-            group.OnEntityAdded +=
+            onAdded =
                 (_group, _entity, _index, _component) => { UpdateButton(); };
-            group.OnEntityUpdated +=
+            onUpdated =
                 (_group, _entity, _index, _previousComponent, _newComponent) => { UpdateButton(); };
-            group.OnEntityRemoved +=
+            onRemoved =
                 (_group, _entity, _index, _component) => { RemoveButton(_entity); };
+            group.OnEntityAdded += onAdded;
+            group.OnEntityUpdated += onUpdated;
+            group.OnEntityRemoved += onRemoved;
             button = GetComponent<Button>();
             UpdateButton();
+        }
+
+        public void OnDestroy()
+        {
+            if (group == null)
+            {
+                return;
+            }
+            group.OnEntityAdded -= onAdded;
+            group.OnEntityUpdated -= onUpdated;
+            group.OnEntityRemoved -= onRemoved;
         }
 
         private void RemoveButton(Entity _entity)
