@@ -29,8 +29,8 @@ public class TutorialUiHighlighter : MonoBehaviour
         // SizeOffset grows the frame on every side; (10, 5) makes it 20 wider and 10 taller than
         // the target.
         rect.offsetMin = new Vector2(
-            targetCorners[0].x - SizeOffset.x,
-            targetCorners[0].y - SizeOffset.y);
+            targetCorners[0].x - screenCorners[0].x - SizeOffset.x,
+            targetCorners[0].y - screenCorners[0].y - SizeOffset.y);
 
         // Negated gap between the parent's top-right corner and the target's.
         rect.offsetMax = new Vector2(
