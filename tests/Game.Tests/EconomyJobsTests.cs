@@ -113,6 +113,7 @@ namespace Game.Tests
             var popup = HostGame.Run("press BTN_CLAIMLAND", "wait 5", "show");
             Assert.Contains("ClaimLandEffectPopupView/contentText: You can now build FOODSTORES.", popup);
             Assert.DoesNotContain("ClaimLandEffectPopupView/contentText", HostGame.Run("press BTN_CLAIMEFFECT_POPUP_OK", "show"));
+            Assert.DoesNotContain("ReallyClaimLandView", HostGame.Run("tap -2 2", "show"));
 
             var list = HostGame.Run("tap -1 0", "show");
             string element = Regex.Match(list, @"(\S+)/button #FoodStore").Groups[1].Value;

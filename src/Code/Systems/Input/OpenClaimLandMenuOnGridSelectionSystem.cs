@@ -25,8 +25,7 @@ namespace Code.Systems.Input
             GameEntity cell = contexts.GetSelectedCellEntity();
             if (cell != null)
             {
-                // Owned cells that still have a claim effect also open the view.
-                if ((cell.hasClaimLandEffect || !cell.isPlayerOwned))
+                if (!cell.isPlayerOwned)
                 {
                     Singleton<UiController>.Instance.ShowReallyClaimLandView(cell);
                     return;
