@@ -30,7 +30,7 @@ namespace Code.Features.Quests {
 	    }
 
 	    protected override Collector<InputEntity> GetTrigger(IContext<InputEntity> _context) {
-	        return _context.CreateCollector(InputMatcher.SelectedGridCell);
+	        return _context.CreateCollector(InputMatcher.SelectedGridCell.AddedOrRemoved());
 	    }
 
 	    protected override bool Filter(InputEntity _entity) {
