@@ -8,21 +8,37 @@ namespace Code.Features.LoadSave
     /// </summary>
     public class SaveInProgressView : MonoBehaviour
     {
+        IGroup<AppStateEntity> group;
+        GroupChanged<AppStateEntity> onFrozen;
+        GroupChanged<AppStateEntity> onUnfrozen;
+
         public void Start()
         {
-            var group = Contexts.sharedInstance.appState.GetGroup(AppStateMatcher.FreezeSimForSaving);
-            group.OnEntityAdded += (_group, _entity, _index, _component) =>
+            group = Contexts.sharedInstance.appState.GetGroup(AppStateMatcher.FreezeSimForSaving);
+            onFrozen = (_group, _entity, _index, _component) =>
             {
                 Freeze(true);
             };
+            group.OnEntityAdded += onFrozen;
 
-            group.OnEntityRemoved += (_group, _entity, _index, _component) =>
+            onUnfrozen = (_group, _entity, _index, _component) =>
             {
                 Freeze(false);
             };
+            group.OnEntityRemoved += onUnfrozen;
 
             // Hidden at start; an already frozen state is not picked up here.
             gameObject.SetActive(false);
+        }
+
+        void OnDestroy()
+        {
+            if (group == null)
+            {
+                return;
+            }
+            group.OnEntityAdded -= onFrozen;
+            group.OnEntityRemoved -= onUnfrozen;
         }
 
         void Freeze(bool _b)
