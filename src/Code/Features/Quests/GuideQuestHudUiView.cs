@@ -15,6 +15,7 @@ namespace Code.Features.Quests
     {
         public RectTransform Container;
         private GuideQuestHudUiEntry[] items;
+        private IGroup<QuestEntity> filter;
 
         [SerializeField] GameObject clickmeIndicator;
         [SerializeField] private GameObject arrow;
@@ -35,7 +36,7 @@ namespace Code.Features.Quests
 
         public void Start()
         {
-            var filter = Contexts.sharedInstance.quest.GetGroup(Matcher<QuestEntity>
+            filter = Contexts.sharedInstance.quest.GetGroup(Matcher<QuestEntity>
                 .AllOf(QuestMatcher.GuideQuest, QuestMatcher.State)
                 .NoneOf(QuestMatcher.Complete));
 
@@ -58,6 +59,16 @@ namespace Code.Features.Quests
             {
                 UpdateQuest(e);
             }
+        }
+
+        private void OnDestroy()
+        {
+            if (filter == null)
+            {
+                return;
+            }
+            filter.OnEntityAdded -= RelevantQuestsEntityAdded;
+            filter.OnEntityRemoved -= RelevantQuestsEntityRemoved;
         }
 
         [UsedImplicitly]
