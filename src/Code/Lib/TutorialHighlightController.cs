@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using Code.Features.Quests;
 using Code.Tools;
+using Entitas;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -20,6 +21,8 @@ namespace Code.Lib
         RectTransform uiHighlightTarget;
         Coroutine uiTargetFinder;
         readonly WaitForSeconds targetFinderWait = new WaitForSeconds(0.2f);
+        IGroup<GameEventsEntity> gameLoadedGroup;
+        GroupChanged<GameEventsEntity> onGameLoaded;
 
         public void Start()
         {
@@ -28,8 +31,17 @@ namespace Code.Lib
             tutorialInputBlocker.gameObject.SetActive(false);
             // Any highlight left over from a previous game state is cleared whenever a game load
             // event arrives.
-            Contexts.sharedInstance.gameEvents.GetGroup(GameEventsMatcher.GameLoadedEvent).OnEntityAdded +=
-            (_group, _entity, _index, _component) => StopHighlight();
+            onGameLoaded = (_group, _entity, _index, _component) => StopHighlight();
+            gameLoadedGroup = Contexts.sharedInstance.gameEvents.GetGroup(GameEventsMatcher.GameLoadedEvent);
+            gameLoadedGroup.OnEntityAdded += onGameLoaded;
+        }
+
+        void OnDestroy()
+        {
+            if (gameLoadedGroup != null)
+            {
+                gameLoadedGroup.OnEntityAdded -= onGameLoaded;
+            }
         }
 
         public void StopHighlight()
