@@ -1,4 +1,5 @@
 using System.Collections;
+using Entitas;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -15,6 +16,8 @@ namespace Code.Lib
         [SerializeField] RectTransform verticalSpacer;
         [SerializeField] RectTransform darken;
         [SerializeField] RectTransform main;
+        IGroup<GameEventsEntity> gameLoadedGroup;
+        GroupChanged<GameEventsEntity> onGameLoaded;
 
         void Start()
         {
@@ -22,7 +25,17 @@ namespace Code.Lib
             button.gameObject.SetActive(false);
             darken.gameObject.SetActive(false);
 
-            Contexts.sharedInstance.gameEvents.GetGroup(GameEventsMatcher.GameLoadedEvent).OnEntityAdded += (_group, _entity, _index, _component) => { Instance.gameObject.SetActive(false); };
+            onGameLoaded = (_group, _entity, _index, _component) => { Instance.gameObject.SetActive(false); };
+            gameLoadedGroup = Contexts.sharedInstance.gameEvents.GetGroup(GameEventsMatcher.GameLoadedEvent);
+            gameLoadedGroup.OnEntityAdded += onGameLoaded;
+        }
+
+        void OnDestroy()
+        {
+            if (gameLoadedGroup != null)
+            {
+                gameLoadedGroup.OnEntityAdded -= onGameLoaded;
+            }
         }
 
         public void SetText(string _message, bool _withButton, float _delay)
