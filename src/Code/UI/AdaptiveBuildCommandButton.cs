@@ -17,6 +17,9 @@ namespace Code.UI
     public class AdaptiveBuildCommandButton : MonoBehaviour
     {
         private IGroup<ViewModelEntity> group;
+        private GroupChanged<ViewModelEntity> onAdded;
+        private GroupUpdated<ViewModelEntity> onUpdated;
+        private GroupChanged<ViewModelEntity> onRemoved;
         private Button button;
         public Text typeText;
         public Text actionText;
@@ -40,15 +43,29 @@ namespace Code.UI
         {
             builder = new StringBuilder(200);
             group = Contexts.sharedInstance.viewModel.GetGroup(ViewModelMatcher.SelectedGridCellBuildInfo);
-            group.OnEntityAdded +=
+            onAdded =
                 (_group, _entity, _index, _component) => { UpdateButton(_entity); };
-            group.OnEntityUpdated +=
+            onUpdated =
                 (_group, _entity, _index, _previousComponent, _newComponent) => { UpdateButton(_entity); };
-            group.OnEntityRemoved +=
+            onRemoved =
                 (_group, _entity, _index, _component) => { RemoveButton(_entity); };
+            group.OnEntityAdded += onAdded;
+            group.OnEntityUpdated += onUpdated;
+            group.OnEntityRemoved += onRemoved;
             button = GetComponent<Button>();
             button.onClick.AddListener(OnButtonClick);
             gameObject.SetActive(false);
+        }
+
+        public void OnDestroy()
+        {
+            if (group == null)
+            {
+                return;
+            }
+            group.OnEntityAdded -= onAdded;
+            group.OnEntityUpdated -= onUpdated;
+            group.OnEntityRemoved -= onRemoved;
         }
 
         private void RemoveButton(Entity _entity)
