@@ -21,7 +21,7 @@ namespace Code.Systems.Game {
 		}
 
 		protected override void Execute(List<GameEntity> _entities) {
-			var terrrainGrid = contexts.game.terrainEntityGrid.Grid;
+			var terrainGrid = contexts.game.terrainEntityGrid.Grid;
 			foreach (var entity in _entities) {
 				if (!entity.hasPosition) {
 					continue;
@@ -30,11 +30,11 @@ namespace Code.Systems.Game {
 					var gridPos =entity.GetCellPosition();
 					foreach (var nu in GridExt.NEIGHBOURS) {
 						var neiGridPos = gridPos + nu;
-						if (!terrrainGrid.Contains(neiGridPos)) {
+						if (!terrainGrid.Contains(neiGridPos)) {
 							continue;
 						}
 
-						var neighEntity = terrrainGrid[neiGridPos];
+						var neighEntity = terrainGrid[neiGridPos];
 
 						// Player-owned cells and cells that are not unlockable are left alone.
 						if (neighEntity.isPlayerOwned || !neighEntity.IsUnlockable()) {
@@ -48,11 +48,11 @@ namespace Code.Systems.Game {
 						foreach (var nu2 in GridExt.NEIGHBOURS) {
 							var nextGridPos = neiGridPos + nu2;
 
-							if (!terrrainGrid.Contains(nextGridPos)) {
+							if (!terrainGrid.Contains(nextGridPos)) {
 								continue;
 							}
 
-							if (terrrainGrid[nextGridPos].IsUnlocked()) {
+							if (terrainGrid[nextGridPos].IsUnlocked()) {
 								hasUnlockedNeighbourCell = true;
 								break;
 							}
@@ -68,18 +68,18 @@ namespace Code.Systems.Game {
 					// Position is truncated to a grid point; a position without a cell entity is
 					// skipped.
 					var gridPos = entity.position.Pos.ToGridPoint2Trunc();
-					var originEntity = terrrainGrid[gridPos];
+					var originEntity = terrainGrid[gridPos];
 					if (originEntity == null) {
 						continue;
 					}
 
 					foreach (var n in PointyHexPoint.Directions) {
 						var neiGridPos = gridPos + n;
-						if (!terrrainGrid.Contains(neiGridPos)) {
+						if (!terrainGrid.Contains(neiGridPos)) {
 							continue;
 						}
 
-						var neighEntity = terrrainGrid[neiGridPos];
+						var neighEntity = terrainGrid[neiGridPos];
 						if(neighEntity == null) {
 							continue;
 						}
