@@ -143,13 +143,13 @@ namespace Code.Features.LoadSave
 
                 var utf8 = Encoding.UTF8.GetBytes(_save).ToList();
                 utf8.Add(HASH_SALT);
-                var dave = sha.ComputeHash(utf8.ToArray());
-                var sameArrays = storedHash.Length == dave.Length;
+                var computedHash = sha.ComputeHash(utf8.ToArray());
+                var sameArrays = storedHash.Length == computedHash.Length;
                 if (sameArrays)
                 {
                     for (int i = 0; i < storedHash.Length; i++)
                     {
-                        if (storedHash[i] != dave[i])
+                        if (storedHash[i] != computedHash[i])
                         {
                             sameArrays = false;
                             break;
