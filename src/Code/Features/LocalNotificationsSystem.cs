@@ -39,7 +39,7 @@ namespace Code.Features
             contexts.appState.GetGroup(AppStateMatcher.AppSuspended).OnEntityRemoved +=
                 (_group, _entity, _index, _component) => {
                     Debug.Log("Resume");
-                    LogNotifiy();
+                    LogNotify();
 
                     var m = AndroidNotificationManager.Instance;
                     // Asks for the id of the notification that opened the app; the answer comes
@@ -162,10 +162,10 @@ namespace Code.Features
             an.SetSilentNotification();
             SA.Common.Pattern.Singleton<AndroidNotificationManager>.Instance.ScheduleLocalNotification(an);
 
-            LogNotifiy();
+            LogNotify();
         }
 
-        private static void LogNotifiy()
+        private static void LogNotify()
         {
             var pending = SA.Common.Pattern.Singleton<AndroidNotificationManager>.Instance.LoadPendingNotifications(true);
             // With no pending notifications the list part of the log line is empty.
