@@ -128,7 +128,7 @@ namespace Code.UI
         private void Cost2String(System.Collections.Generic.List<double> _cost, StringBuilder _builder)
         {
             int resourceCounter = 0;
-            for (int i = 0; i < (int) _cost.Count; i++)
+            for (int i = 0; i < _cost.Count; i++)
             {
                 if (!(_cost[i] > 0))
                     continue;
@@ -151,7 +151,7 @@ namespace Code.UI
         private void Production2String(System.Collections.Generic.List<double> _prod, StringBuilder _builder)
         {
             int resourceCounter = 0;
-            for (int i = 0; i < (int)_prod.Count; i++)
+            for (int i = 0; i < _prod.Count; i++)
             {
                 if (!(_prod[i] > 0))
                     continue;

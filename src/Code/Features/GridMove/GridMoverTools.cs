@@ -17,8 +17,8 @@ namespace Code.Features.GridMove
 
             GridPoint2 between = _destGridPos - gridForBuilding;
 
-            int xDirection = (int) System.Math.Sign(between.X);
-            int yDirection = (int) System.Math.Sign(between.Y);
+            int xDirection = System.Math.Sign(between.X);
+            int yDirection = System.Math.Sign(between.Y);
 
             return gridForBuilding + new GridPoint2(xDirection, yDirection);
         }

@@ -27,9 +27,8 @@ namespace Code.Systems.Render
         {
             foreach (var e in _entities)
             {
-                var ge = e;
-                if (ge != null && ge.isResourceLimitReached)
-                    ge.isResourceLimitReached = false;
+                if (e != null && e.isResourceLimitReached)
+                    e.isResourceLimitReached = false;
 
                 UnityEngine.Vector3 worldPosition = contexts.render.terrainMap.Map.GridToWorld(e.position.Pos);
                 Singleton<FloatingTextMessageController>.Instance.ShowStationaryMessage(worldPosition, UnityEngine.Color.red, "Storage Full");
