@@ -196,7 +196,7 @@ namespace Code
         public static void SetStartResources(List<double> _storage)
         {
             _storage.Fill(0.0);
-            // Start storage equals the third-settlement cost row from the step table.
+            // Start storage equals the second row of the settlement cost step table.
             _storage.AggregateResources(CoreBuildCost(BuildingType.Settlement, 1, 1));
         }
 

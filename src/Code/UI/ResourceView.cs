@@ -22,8 +22,8 @@ namespace Code.UI
         private void Start()
         {
             builder = new StringBuilder(200);
-            // Only additions are watched, so replacing a component in place does not mark the view
-            // dirty.
+            // Only additions are watched; replacing a component in place raises an addition too, so
+            // it also marks the view dirty.
             var productionGroup = Contexts.sharedInstance.viewModel.GetGroup(ViewModelMatcher.TotalProduction);
             productionGroup.OnEntityAdded += (_group, _entity, _index, _component) =>
             {
