@@ -59,9 +59,8 @@ namespace Code.Features
                 // If there is no such source then give them at the shrine - should never happen
                 if (closestSource == null) closestSource = contexts.game.GetGridEntity(GridPoint2.Zero);
 
-                // Only the first five resource indices are credited, and each one is doubled while
-                // IsDoubleActive is set.
-                for (var index = 0; index < 5; index++)
+                // Every resource is credited, and each one is doubled while IsDoubleActive is set.
+                for (var index = 0; index < (int)ResourceType.Count; index++)
                 {
                     var resourceValue = res[index];
                     if (_leapEvent.fastforwardResultEvent.IsDoubleActive) resourceValue *= 2;

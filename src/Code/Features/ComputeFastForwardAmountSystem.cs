@@ -148,8 +148,8 @@ namespace Code.Features
 
                 resources.Fill(0);
 
-                // Only the first five resource types are run forward.
-                for (var resourceType = 0; resourceType < 5; resourceType++)
+                // Every resource type is run forward.
+                for (var resourceType = 0; resourceType < (int)ResourceType.Count; resourceType++)
                 {
                     // multiply by time produced
                     var producedAmount = producerRuns *

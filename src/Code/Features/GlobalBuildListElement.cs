@@ -235,8 +235,8 @@ namespace Code.Features
                 // Starts from whether affordability changed, because the text colours depend on it
                 // even when the numbers are the same.
                 bool costEqual = oldCanPay == _entry.EnoughResources;
-                // Compares only the first five resources, the same count that TweenCost animates.
-                for (int i = 0; i < 5; i++)
+                // Compares every resource, the same count that TweenCost animates.
+                for (int i = 0; i < (int)ResourceType.Count; i++)
                 {
                     if (oldCost[i] != _entry.Cost[i])
                     {
@@ -316,7 +316,7 @@ namespace Code.Features
             while (t <= 1)
             {
                 t += 0.05f;
-                for (int i = 0; i < 5; i++)
+                for (int i = 0; i < (int)ResourceType.Count; i++)
                 {
                     // Each step moves by t times the remaining gap, so the value reaches the
                     // target once t hits 1. For example, 100 to 200 at t=0.05 gives 105.

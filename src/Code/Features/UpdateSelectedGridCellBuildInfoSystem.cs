@@ -139,15 +139,15 @@ namespace Code.Features
 				// allocated.
 				if (buildInfo.BuildCost == null)
 				{
-					// ResourcesAvailable starts with five zero entries; the other lists start
-					// empty with room for five.
-					var default5 = new double[5];
-					buildInfo.BuildCost = new List<double>(5);
-					buildInfo.ProductionBoostNew = new List<double>(5);
-					buildInfo.ProductionBoostOld = new List<double>(5);
-					buildInfo.SustenanceCostOld = new List<double>(5);
-					buildInfo.SustenanceCostNew = new List<double>(5);
-					buildInfo.ResourcesAvailable = new List<double>(default5);
+					// ResourcesAvailable starts with a zero entry per resource; the other lists start
+					// empty with room for one per resource.
+					var zeroResources = new double[(int)ResourceType.Count];
+					buildInfo.BuildCost = new List<double>((int)ResourceType.Count);
+					buildInfo.ProductionBoostNew = new List<double>((int)ResourceType.Count);
+					buildInfo.ProductionBoostOld = new List<double>((int)ResourceType.Count);
+					buildInfo.SustenanceCostOld = new List<double>((int)ResourceType.Count);
+					buildInfo.SustenanceCostNew = new List<double>((int)ResourceType.Count);
+					buildInfo.ResourcesAvailable = new List<double>(zeroResources);
 				}
 				
 				int amount = contexts.input.isBuildCommandExecutable.Amount;
