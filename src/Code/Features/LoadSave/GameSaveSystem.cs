@@ -141,11 +141,11 @@ namespace Code.Features.LoadSave
             }
         }
 
-        static readonly object LOCK_OBJ2 = new object();
+        static readonly object WRITE_LOCK_OBJ = new object();
         static void SaveTheGame(Contexts _contexts, SaveGame _saveGame, bool _isThread)
         {
             // Serializes writers so two background saves never hash and compress at once.
-            lock (LOCK_OBJ2)
+            lock (WRITE_LOCK_OBJ)
             {
                 var compressedSaveData = SaveGameTools.Save(_saveGame, _isThread);
                 // Unfreezing and the saved event run on the main thread, as required by Entitas
