@@ -157,15 +157,5 @@ namespace DG.Tweening.Plugins.Options
         {
             return _a + _b;
         }
-
-        public static Vector3 AddShortest(Vector3 _a, Vector3 _b)
-        {
-            return _a + new Vector3(Shortest(_b.x), Shortest(_b.y), Shortest(_b.z));
-        }
-
-        private static float Shortest(float _angle)
-        {
-            return _angle - 360f * (float)System.Math.Round(_angle / 360f);
-        }
     }
 }

@@ -25,12 +25,10 @@ namespace DG.Tweening
     }
 
     /// <summary>
-    /// Fast: the rotation tween takes the shortest way, so with SetRelative a turn of 360 degrees is no turn;
-    /// FastBeyond360: it turns by the full angles.
+    /// FastBeyond360: the rotation tween interpolates the euler angles (with SetRelative it turns by the given angles).
     /// </summary>
     public enum RotateMode
     {
-        Fast,
         FastBeyond360
     }
 

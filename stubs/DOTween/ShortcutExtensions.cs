@@ -40,15 +40,13 @@ namespace DG.Tweening
         }
 
         /// <summary>
-        /// Interpolates the local euler angles, so with SetRelative and FastBeyond360 a (0, 360, 0) turns once
-        /// around y; Fast brings each relative angle into -180..180 first.
+        /// Interpolates the local euler angles, so with SetRelative a (0, 360, 0) turns once around y.
         /// </summary>
         public static TweenerCore<Vector3> DOLocalRotate(this Transform _target, Vector3 _endValue, float _duration,
             RotateMode _mode)
         {
             return new TweenerCore<Vector3>(_target, () => _target.localEulerAngles,
-                _v => _target.localEulerAngles = _v, _endValue, _duration, Interpolate.Lerp,
-                _mode == RotateMode.Fast ? Interpolate.AddShortest : Interpolate.Add);
+                _v => _target.localEulerAngles = _v, _endValue, _duration, Interpolate.Lerp, Interpolate.Add);
         }
 
         /// <summary>
