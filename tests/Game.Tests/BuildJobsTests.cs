@@ -51,6 +51,10 @@ namespace Game.Tests
             Assert.Contains("(-1, -1) Grassland L1 owned", claimed);
             Assert.InRange(HostGame.Food(), 699, 701);
             Assert.Contains("(0, -2) Grassland unlockable | ClaimButton", claimed);
+
+            // A fogged tile whose lock state changes stays undiscovered.
+            Contexts.sharedInstance.game.GetGridEntity(new GridPoint2(-1, 5)).ReplaceLockState(LockStates.Unlockable);
+            Assert.DoesNotContain("(-1, 5) Forest", HostGame.Run("wait 0.5", "show"));
         }
 
         [Fact]

@@ -33,7 +33,8 @@ namespace Code.Systems.Render {
 					
 				}
 
-				var type = entity.terrain.Type;
+				// A hidden cell keeps showing as undiscovered, as RenderHiddenSystem draws it.
+				var type = entity.isHidden ? TerrainType.Count : entity.terrain.Type;
 				cellEntity.SetType(type);
 			}
 		}
